@@ -1,0 +1,8 @@
+/// <summary>
+/// The two shake modes: moving up and down, or waggling.
+/// </summary>
+enum ShakeState
+{
+	UpDown,
+	Waggle
+}
