@@ -1,0 +1,6 @@
+/*
+ * Namespaces the scripts name in their usings (Player: SgLib, EUI: ND, WorldEffect: ND.Utils).
+ */
+namespace SgLib {}
+namespace ND {}
+namespace ND.Utils {}

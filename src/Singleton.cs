@@ -1,0 +1,16 @@
+/*
+ * Plain (non-MonoBehaviour) singleton, made on first use.
+ */
+public class Singleton<T> where T : new()
+{
+	private static T m_Instance;
+
+	public static T Instance {
+		get {
+			if (m_Instance == null) {
+				m_Instance = new T ();
+			}
+			return m_Instance;
+		}
+	}
+}

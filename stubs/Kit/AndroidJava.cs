@@ -1,0 +1,94 @@
+// Stand-in for Unity's Android bridge (UnityEngine.AndroidJavaObject / AndroidJavaClass): there is
+// no Java side; every object made and call asked for is recorded in AndroidJava.Calls. The one
+// proxy that answers is the payment one: "requestPayment"(sku, callbackObjectName) sends
+// OnPaymentResult("<sku>,<answer>") to that GameObject, and the answer is always unpaid
+// ("Failed") unless a test set AndroidJava.PaymentAnswer for the next request.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class AndroidJavaCall
+    {
+        public string ClassName;
+        public string Method; // "<init>" for a new object, the field name for GetStatic
+        public object[] Args;
+        public override string ToString() { return ClassName + "." + Method + "(" + string.Join(", ", Args) + ")"; }
+    }
+
+    public static class AndroidJava
+    {
+        public static readonly List<AndroidJavaCall> Calls = new List<AndroidJavaCall>();
+
+        // Only tests may set this; it is used for the next payment answer and then falls back to "Failed".
+        public static string PaymentAnswer = "Failed";
+
+        internal static void Record(string className, string method, object[] args)
+        {
+            Calls.Add(new AndroidJavaCall { ClassName = className, Method = method, Args = args ?? new object[0] });
+        }
+    }
+
+    public class AndroidJavaObject : IDisposable
+    {
+        public string className { get; }
+
+        public AndroidJavaObject(string className, params object[] args) : this(className)
+        {
+            AndroidJava.Record(className, "<init>", args);
+        }
+
+        private protected AndroidJavaObject(string className) { this.className = className; }
+
+        public void Call(string methodName, params object[] args)
+        {
+            AndroidJava.Record(className, methodName, args);
+            if (methodName == "requestPayment") AnswerPayment((string)args[0], (string)args[1]);
+        }
+
+        public T Call<T>(string methodName, params object[] args)
+        {
+            AndroidJava.Record(className, methodName, args);
+            return default(T);
+        }
+
+        public void CallStatic(string methodName, params object[] args) { AndroidJava.Record(className, methodName, args); }
+
+        public T CallStatic<T>(string methodName, params object[] args)
+        {
+            AndroidJava.Record(className, methodName, args);
+            return default(T);
+        }
+
+        public T GetStatic<T>(string fieldName)
+        {
+            AndroidJava.Record(className, fieldName, null);
+            if (className == "com.unity3d.player.UnityPlayer" && fieldName == "currentActivity")
+                return (T)(object)new AndroidJavaObject("android.app.Activity");
+            return default(T);
+        }
+
+        public void Dispose() { }
+
+        private static void AnswerPayment(string sku, string callbackObjectName)
+        {
+            string answer = AndroidJava.PaymentAnswer;
+            AndroidJava.PaymentAnswer = "Failed";
+            GameObject target = GameObject.Find(callbackObjectName);
+            if (target == null)
+            {
+                Debug.Log("AndroidJava: no callback object \"" + callbackObjectName + "\", payment answer dropped");
+                return;
+            }
+            target.SendMessage("OnPaymentResult", sku + "," + answer);
+        }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className)
+        {
+            AndroidJava.Record(className, "<class>", null);
+        }
+    }
+}
