@@ -1,7 +1,8 @@
 // Stand-in for Unity's Animator (UnityEngine) with a plain state machine. The controller is scene data the host
 // builds (RuntimeAnimatorController: states with a length, loop flag, exit-time next state, behaviours and
-// animation events; transitions on triggers or parameter conditions). Nothing is animated: states advance in time,
-// send their animation events (SendMessage) and call their StateMachineBehaviours.
+// animation events, an optional pose function for the clip's curves; transitions on triggers or parameter
+// conditions). States advance in time, pose their object, send their animation events (SendMessage) and call their
+// StateMachineBehaviours.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -54,6 +55,7 @@ namespace UnityEngine
 		public string next;                                          // exit-time transition target (null: stay)
 		public readonly List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>(); // prototypes
 		public readonly List<AnimationEvent> events = new List<AnimationEvent>();
+		public Action<GameObject, float> pose;                       // the clip's curves: poses the object at a normalized time
 
 		public AnimatorState AddBehaviour(StateMachineBehaviour prototype) { behaviours.Add(prototype); return this; }
 		public AnimatorState AddEvent(float normalizedTime, string functionName, object parameter = null)
@@ -178,6 +180,7 @@ namespace UnityEngine
 			AnimatorState state = m_State;
 			m_Time += deltaTime * speed;
 			float n = m_Time / Len(state);
+			state.pose?.Invoke(gameObject, state.loop ? n % 1f : Mathf.Min(n, 1f));
 			FireEvents(state, n);
 			if (m_State != state || m_Destroyed) return;
 			AnimatorStateInfo info = Info(state, m_Time);

@@ -103,7 +103,11 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in Behaviours())
 				foreach (Coroutine co in mb.m_Coroutines.ToArray())
 					if (!co.m_Done && co.m_EndOfFrame) Step(co);
-			foreach (string file in s_Screenshots) File.WriteAllBytes(file, Convert.FromBase64String(BlankPng));
+			foreach (string file in s_Screenshots)
+			{
+				Directory.CreateDirectory(Path.GetDirectoryName(file));
+				File.WriteAllBytes(file, Convert.FromBase64String(BlankPng));
+			}
 			s_Screenshots.Clear();
 			for (int guard = 0; guard < 100; guard++)
 			{

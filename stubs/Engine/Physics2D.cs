@@ -1,6 +1,6 @@
 // Stand-in for Unity's 2D physics (UnityEngine): Physics2D, Rigidbody2D, Collider2D (Box, Edge), Collision2D.
 // Plain: bodies integrate gravity and velocity each fixed step; colliders are world AABBs; overlapping solid
-// pairs push the dynamic body out along the axis of least penetration; Enter/Stay/Exit messages as Unity.
+// pairs push the dynamic body out along the axis of least penetration and stop it (full friction); Enter/Stay/Exit messages as Unity.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -111,7 +111,9 @@ namespace UnityEngine
 		{
 			float px = Mathf.Min(ba.max.x - bb.min.x, bb.max.x - ba.min.x);
 			float py = Mathf.Min(ba.max.y - bb.min.y, bb.max.y - ba.min.y);
-			int axis = px < py ? 0 : 1;
+			// A side whose centre is beyond the other's ends is on a corner: it slides off sideways.
+			bool corner = ba.center.x < bb.min.x || ba.center.x > bb.max.x || bb.center.x < ba.min.x || bb.center.x > ba.max.x;
+			int axis = corner || px < py ? 0 : 1;
 			float pen = axis == 0 ? px : py;
 			float dir = ba.center[axis] < bb.center[axis] ? -1f : 1f;   // the way a moves away from b
 			Vector3 normalA = Vector3.zero;
@@ -133,9 +135,8 @@ namespace UnityEngine
 		static void Push(Rigidbody2D body, Vector3 normal, float distance)
 		{
 			body.transform.position += normal * distance;
-			Vector2 v = body.velocity;
-			float into = Vector2.Dot(v, normal);
-			if (into < 0f) body.velocity = v - (Vector2)normal * into;
+			// A body moving into the surface stops there: no bounce, and full friction along it.
+			if (Vector2.Dot(body.velocity, normal) < 0f) body.velocity = Vector2.zero;
 		}
 	}
 
@@ -241,7 +242,6 @@ namespace UnityEngine
 		public Vector2 relativeVelocity { get; }
 		public GameObject gameObject => collider.gameObject;
 		public Transform transform => collider.transform;
-		public bool enabled => true;
 
 		internal Collision2D(Collider2D collider, Collider2D otherCollider, Rigidbody2D rigidbody, ContactPoint2D contact, Vector2 relativeVelocity)
 		{
