@@ -111,8 +111,9 @@ namespace UnityEngine
 		{
 			float px = Mathf.Min(ba.max.x - bb.min.x, bb.max.x - ba.min.x);
 			float py = Mathf.Min(ba.max.y - bb.min.y, bb.max.y - ba.min.y);
-			// A side whose centre is beyond the other's ends is on a corner: it slides off sideways.
-			bool corner = ba.center.x < bb.min.x || ba.center.x > bb.max.x || bb.center.x < ba.min.x || bb.center.x > ba.max.x;
+			// A dynamic side whose centre is beyond the other's ends is on a corner: it slides off sideways.
+			bool corner = Dynamic(ra) && (ba.center.x < bb.min.x || ba.center.x > bb.max.x)
+				|| Dynamic(rb) && (bb.center.x < ba.min.x || bb.center.x > ba.max.x);
 			int axis = corner || px < py ? 0 : 1;
 			float pen = axis == 0 ? px : py;
 			float dir = ba.center[axis] < bb.center[axis] ? -1f : 1f;   // the way a moves away from b

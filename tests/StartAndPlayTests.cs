@@ -1,0 +1,100 @@
+// The start and the play: the menu, a run, the first run's guide, jumping, landing and scoring, the
+// level generating ahead, and gold.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class StartAndPlayTests
+{
+	[Fact]
+	public void TheSceneStartsOnTheMainMenuWithTheLevelLaidOut()
+	{
+		Play.Start();
+		Assert.True(Play.Active("MainUI"));
+		Assert.False(Play.Active("InGameUI"));
+		Assert.Equal("0", GameObject.Find("TextGold").GetComponent<Text>().text);
+		Platform platform = GameController.Instance.platform;
+		Assert.True(platform.createdFloaters.Count >= 9);
+		Assert.False(platform.inPlatform);
+		Assert.Null(Play.Player.Floater);
+	}
+
+	[Fact]
+	public void StartGameRunsTheMenuAnimationThenLandsThePlayerOnTheFirstFloater()
+	{
+		Play.Start();
+		Play.Do("click BtnStartGame", "wait 1");
+		Assert.False(Play.Active("InGameUI"));
+		Play.StartRun();
+		Assert.True(Play.Active("InGameUI"));
+		Assert.False(Play.Active("MainUI"));
+		Assert.Equal(0, Play.Player.Floater.GetComponent<Box>().index);
+		Assert.True(GameController.Instance.platform.inPlatform);
+		Assert.Equal(0f, Play.Score);
+	}
+
+	[Fact]
+	public void TheFirstRunsGuideStopsThePlayerAndATapMakesTheGuidedJump()
+	{
+		Play.Start();
+		Play.StartRun();
+		Assert.True(Play.RunUntil(() => GameEngine.instance.pause, 5f));
+		Assert.True(Play.Active("GuideTips"));
+		float angle = Play.PlayerObject.transform.eulerAngles.z;
+		Play.Do("wait 1");
+		Assert.Equal(angle, Play.PlayerObject.transform.eulerAngles.z);
+
+		Play.Do("tap");
+		GameObject floater = Play.Landed();
+		Assert.Equal(1, floater.GetComponent<Box>().index);
+		Assert.True(Play.Score >= 1);
+		Assert.False(Play.Active("GuideTips"));
+		Assert.True(GameDataManager.Instance.guided);
+	}
+
+	[Fact]
+	public void JumpsAtTheRightAngleLandScoreAndKeepTheLevelGenerating()
+	{
+		Play.Start();
+		GameDataManager.Instance.guided = true;
+		Play.StartRun();
+		Platform platform = GameController.Instance.platform;
+		int lastIndex = ((GameObject)platform.createdFloaters[platform.createdFloaters.Count - 1]).GetComponent<Box>().index;
+		for (int i = 1; i <= 8; i++) {
+			Play.TapAtAngle(328f, 334f);
+			Assert.Equal(i, Play.Landed().GetComponent<Box>().index);
+			Assert.Same(Play.Player.Floater, platform.createdFloaters[0]);
+		}
+		Assert.InRange(Play.Score, 8f, 16f);
+		Assert.True(((GameObject)platform.createdFloaters[platform.createdFloaters.Count - 1]).GetComponent<Box>().index > lastIndex);
+		Assert.Equal("" + Play.Score, GameObject.Find("TextScore").GetComponent<Text>().text);
+	}
+
+	[Fact]
+	public void AJumpOverAFloaterScoresTwoToThePowerOfTheDistance()
+	{
+		Play.Start();
+		GameDataManager.Instance.guided = true;
+		Play.StartRun();
+		Play.Player.jumpForce = 8.5f;
+		Play.TapAtAngle(331.5f, 333.5f);
+		Assert.Equal(2, Play.Landed().GetComponent<Box>().index);
+		Assert.InRange(Play.Score, 4f, 5f);
+	}
+
+	[Fact]
+	public void GoldOnTheJumpsPathIsPickedUpAndShownInTheGoldCount()
+	{
+		Play.Start();
+		GameDataManager.Instance.guided = true;
+		Play.StartRun();
+		Vector3 from = Play.PlayerObject.transform.position;
+		Object.FindObjectOfType<RewardManager>().AddReward(new Vector2(from.x + 1.59f, from.y + 1.38f));
+		Play.TapAtAngle(329.5f, 330.5f);
+		Play.Landed();
+		Assert.Equal(1f, Play.Gold);
+		Play.Do("wait 0.1");
+		Assert.Equal("1", GameObject.Find("GoldText").GetComponent<Text>().text);
+	}
+}
