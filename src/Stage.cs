@@ -92,8 +92,8 @@ public class Stage : MonoBehaviour {
             }
 
             // The tip's x is the midpoint between the inset start of this floater's range and the
-            // prefab child's local x.
-            m_Platform.dieTipManager.CheckDieTip(m_Platform.startIndex, new Vector3((preGeneratePosX + halfFloatWidthFromPreGene + currentModel.localPosition.x) / 2, 0, 0));
+            // floater's x, the segment's origin plus the prefab child's local x.
+            m_Platform.dieTipManager.CheckDieTip(m_Platform.startIndex, new Vector3((preGeneratePosX + halfFloatWidthFromPreGene + originGeneratePos.x + currentModel.localPosition.x) / 2, 0, 0));
             prePosX = currentModel.localPosition.x;
 		}
 

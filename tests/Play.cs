@@ -15,7 +15,7 @@ public static class Play
 	public static string DataPath;
 
 	// A fresh program: new save folder (unless kept), the game's singletons as at a process start.
-	public static void Start(string scene = "Main", bool keepData = false, int seed = 1)
+	public static void Start(string scene = "Main", bool keepData = false, int seed = 1, Action services = null)
 	{
 		foreach (Type type in typeof(GameController).Assembly.GetTypes()) {
 			FieldInfo instance = type.GetField("m_Instance", BindingFlags.Static | BindingFlags.NonPublic);
@@ -28,6 +28,9 @@ public static class Play
 		SocialStandIn.Reset();
 		AdStandIn.Reset();
 		AndroidJava.Calls.Clear();
+		if (services != null) {
+			services();
+		}
 		Engine.Reset(seed);
 		if (!keepData) {
 			DataPath = Path.Combine(Path.GetTempPath(), "tothe-land-tests", Guid.NewGuid().ToString("N"));

@@ -1,0 +1,239 @@
+// Dying, reviving, the game-over screen and pausing, as a player meets them.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using UnityEngine.SocialPlatforms;
+using UnityEngine.UI;
+using Xunit;
+
+public class DeathTests
+{
+	private static void StartGuidedRun()
+	{
+		Play.Start();
+		GameDataManager.Instance.guided = true;
+		Play.StartRun();
+	}
+
+	private static string TextOf(string screen, string name)
+	{
+		return GameObject.Find(screen).transform.Find(name).GetComponent<Text>().text;
+	}
+
+	[Fact]
+	public void FallingIntoTheWaterEndsTheRunWithTheDieTipAndTheGameOverScreen()
+	{
+		StartGuidedRun();
+		AdStandIn.VideoReady = false;
+		Play.TapAtAngle(328f, 334f);
+		Play.Landed();
+		Play.TapAtAngle(20f, 40f);
+		Assert.True(Play.RunUntil(() => Play.Active("DieTip"), 3f));
+		Assert.Equal(Singleton<Localizatron>.Instance.Translate("kDieTip0"), TextOf("DieTip", "Text"));
+		Assert.True(Play.RunUntil(() => Play.Active("GameOverUI"), 3f));
+		Assert.False(Play.Active("InGameUI"));
+		Play.Do("wait 1.5");
+		Assert.Equal("2", TextOf("GameOverUI", "TextScore"));
+		Assert.Equal("2", TextOf("GameOverUI", "TextBestScore"));
+		Assert.True(Play.Active("NewTitle"));
+		Assert.Equal(2f, LocalDataManager.Instance.GetBestScore());
+		Assert.Equal(1, LocalDataManager.Instance.GetPlayTimes());
+		Assert.Equal(1, LocalDataManager.Instance.GetLastDiePosition());
+		Assert.Equal((int)DieType.InWater, LocalDataManager.Instance.GetDieType());
+		Assert.Contains(("ToTheLandRank", 2L), SocialStandIn.ReportedScores);
+	}
+
+	// Misses the next floater by jumping backwards into the water.
+	private static void JumpIntoTheWater()
+	{
+		Play.TapAtAngle(20f, 40f);
+	}
+
+	[Fact]
+	public void AFishJumpingUnderThePlayerKillsIt()
+	{
+		StartGuidedRun();
+		AdStandIn.VideoReady = false;
+		Object.FindObjectOfType<BlockManager>().Clear();
+		Object.FindObjectOfType<BlockManager>().CreateFish(new Vector2(Play.PlayerObject.transform.position.x, 0));
+		Assert.True(Play.RunUntil(() => Play.Active("DieTip"), 5f));
+		Assert.Equal(Singleton<Localizatron>.Instance.Translate("kDieTip2"), TextOf("DieTip", "Text"));
+		Assert.True(Play.RunUntil(() => Play.Active("GameOverUI"), 3f));
+		Assert.Equal((int)DieType.HitByFish, LocalDataManager.Instance.GetDieType());
+	}
+
+	[Fact]
+	public void ABirdHitsThePlayerOffTheFloater()
+	{
+		StartGuidedRun();
+		AdStandIn.VideoReady = false;
+		Object.FindObjectOfType<BlockManager>().CreateBird(Play.PlayerObject.transform.position.y);
+		Assert.True(Play.RunUntil(() => Play.Active("DieTip"), 6f));
+		Assert.Equal(Singleton<Localizatron>.Instance.Translate("kDieTip3"), TextOf("DieTip", "Text"));
+		Assert.True(Play.RunUntil(() => Play.Active("GameOverUI"), 3f));
+		Assert.Equal(0f, Play.PlayerObject.transform.localScale.x);
+	}
+
+	[Fact]
+	public void AWatchedVideoRevivesThePlayerOnItsFloaterAndTheRunGoesOn()
+	{
+		StartGuidedRun();
+		Play.TapAtAngle(328f, 334f);
+		GameObject floater = Play.Landed();
+		JumpIntoTheWater();
+		Assert.True(Play.RunUntil(() => Play.Active("ReviveUI"), 3f));
+		Assert.True(GameEngine.instance.pause);
+		Play.Do("wait 2.6");
+		Assert.Equal("3", TextOf("ReviveUI", "TextCountdown"));
+		Play.Do("click BtnPlay", "wait 0.1");
+		Assert.Equal(1, AdStandIn.VideosShown);
+		Assert.False(Play.Active("ReviveUI"));
+		Assert.Same(floater, Play.Landed());
+		Assert.True(Play.Player.CanJump());
+		Assert.True(Play.Active("InGameUI"));
+		Play.TapAtAngle(328f, 334f);
+		Assert.Equal(2, Play.Landed().GetComponent<Box>().index);
+	}
+
+	[Fact]
+	public void CancelOrTheCountdownEndsTheRunInsteadOfReviving()
+	{
+		StartGuidedRun();
+		JumpIntoTheWater();
+		Assert.True(Play.RunUntil(() => Play.Active("ReviveUI"), 3f));
+		Play.Do("click BtnCancel");
+		Assert.True(Play.RunUntil(() => Play.Active("GameOverUI"), 3f));
+
+		Play.Do("wait 1", "click restart");
+		Assert.True(Play.RunUntil(() => Play.Player.Floater != null && Play.Player.CanJump(), 8f));
+		JumpIntoTheWater();
+		Assert.True(Play.RunUntil(() => Play.Active("ReviveUI"), 3f));
+		Play.Do("wait 5.5");
+		Assert.False(Play.Active("ReviveUI"));
+		Assert.True(Play.RunUntil(() => Play.Active("GameOverUI"), 3f));
+		Assert.Equal(0, AdStandIn.VideosShown);
+	}
+
+	// Ends a run by declining the revive, then waits for the game-over screen's animation.
+	private static void GameOver(int score, float wait = 1.2f)
+	{
+		StartGuidedRun();
+		DeclineRevive(score);
+		Play.Do("wait " + wait);
+	}
+
+	private static void DeclineRevive(int score)
+	{
+		GameDataManager.Instance.Score = score;
+		JumpIntoTheWater();
+		Assert.True(Play.RunUntil(() => Play.Active("ReviveUI"), 3f));
+		Play.Do("click BtnCancel");
+		Assert.True(Play.RunUntil(() => Play.Active("GameOverUI"), 4f));
+	}
+
+	[Fact]
+	public void TheGameOverScreensButtonsRestartGoHomeAndReachTheirServices()
+	{
+		GameOver(3);
+		Play.Do("click b_ranking list", "click wechat", "click b_share");
+		Assert.Equal(1, SocialStandIn.LeaderboardUIShown);
+		Assert.Contains(AndroidJava.Calls, c => c.Method == "wxShareAppContent");
+		Assert.Contains(AndroidJava.Calls, c => c.Method == "share" && ((string)c.Args[1]).EndsWith(".png"));
+		Play.Do("click video", "wait 0.1");
+		Assert.Equal(AppConfig.WatchADGold, Play.Gold);
+		Assert.Equal("20", GameObject.Find("GameOverUI").GetComponentInChildren<GoldBar>().textGold.text);
+
+		Play.Do("click b_home", "wait 0.5");
+		Assert.True(Play.Active("MainUI"));
+		Assert.False(Play.Active("GameOverUI"));
+		Assert.Equal(0f, Play.Score);
+		Play.StartRun();
+		Assert.Equal(0, Play.Player.Floater.GetComponent<Box>().index);
+	}
+
+	[Fact]
+	public void RestartStartsANewRunFromTheStartOfTheLevel_AndAClickDuringTheAnimationIsIgnored()
+	{
+		GameOver(3, 0);
+		Play.Do("click restart", "wait 0.1");
+		Assert.True(Play.Active("GameOverUI"));
+		Play.Do("wait 1", "click restart");
+		Assert.True(Play.RunUntil(() => Play.Active("InGameUI"), 3f));
+		Assert.True(Play.RunUntil(() => Play.Player.Floater != null, 3f));
+		Assert.Equal(0, Play.Player.Floater.GetComponent<Box>().index);
+		Assert.Equal(0f, Play.Score);
+	}
+
+	[Fact]
+	public void TheFreeGiftButtonCountsDownOnceTheGiftIsTaken()
+	{
+		GameOver(3);
+		Play.Do("click gift", "wait 0.1");
+		Assert.True(Play.Active("FreeGiftUI"));
+		Play.Do("wait 3");
+		Assert.True(Play.Active("GameOverUI"));
+		Play.Do("wait 1.2");
+		Assert.Equal("00:05:00", GameObject.Find("GameOverUI").transform.Find("gift/h").GetComponent<Text>().text);
+		Play.Do("click gift", "wait 0.1");
+		Assert.False(Play.Active("FreeGiftUI"));
+	}
+
+	[Fact]
+	public void TheInterstitialFollowsTheScoreAndIsNeverShownToABuyer()
+	{
+		GameOver(30);
+		Assert.Equal(1, AdStandIn.InterstitialsShown);
+		AdStandIn.Reset();
+		LocalDataManager.Instance.IsPurchased = true;
+		Play.Do("click restart");
+		Assert.True(Play.RunUntil(() => Play.Player.Floater != null && Play.Player.CanJump(), 8f));
+		DeclineRevive(30);
+		Play.Do("wait 0.1");
+		Assert.Equal(0, AdStandIn.InterstitialsShown);
+	}
+
+	[Fact]
+	public void PauseStopsTheGameAndResumeGoesOnWhereItStopped()
+	{
+		StartGuidedRun();
+		Play.Do("click BtnPuase", "wait 0.1");
+		Assert.True(Play.Active("PauseGameUI"));
+		Assert.Equal(0f, Time.timeScale);
+		float angle = Play.PlayerObject.transform.eulerAngles.z;
+		Play.Do("click BtnResume", "wait 1");
+		Assert.True(Play.Active("PauseGameUI"));
+		Assert.Equal(angle, Play.PlayerObject.transform.eulerAngles.z);
+		Play.Do("click BtnResume", "wait 1");
+		Assert.False(Play.Active("PauseGameUI"));
+		Assert.True(Play.Active("InGameUI"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(GameEngine.instance.pause);
+		Play.TapAtAngle(328f, 334f);
+		Assert.Equal(1, Play.Landed().GetComponent<Box>().index);
+	}
+
+	[Fact]
+	public void TheNextLevelMarksWhereThePlayerLastDiedAndWhereFriendsDid()
+	{
+		Play.Start(services: () => {
+			UserProfile friend = new UserProfile("friend", "Friend", new Texture2D(110, 55));
+			SocialStandIn.Friends.Add(friend);
+			SocialStandIn.SetScore("ToTheLandRank", "friend", 10);
+		});
+		LocalDataManager.Instance.SetBestScore(12);
+		GameDataManager.Instance.guided = true;
+		Play.StartRun();
+		DeclineRevive(0);
+		Assert.Equal(0, LocalDataManager.Instance.GetLastDiePosition());
+		Play.Do("wait 1.2", "click restart", "wait 0.1");
+
+		Transform tips = Object.FindObjectOfType<DieTipManager>().transform;
+		GameObject[] floaters = GameController.Instance.platform.createdFloaters.ToArray().Cast<GameObject>().ToArray();
+		Transform own = tips.Find("DieTip(Clone)");
+		Assert.InRange(own.position.x, floaters[0].transform.position.x, floaters[1].transform.position.x);
+		Transform friendTip = tips.Find("FriendDieTip(Clone)");
+		Assert.InRange(friendTip.position.x, floaters[7].transform.position.x, floaters[8].transform.position.x);
+		Assert.Equal(110, friendTip.GetComponent<FriendDieTip>().head.sprite.texture.width);
+		Assert.Equal(0.5f, friendTip.GetComponent<FriendDieTip>().head.transform.localScale.x);
+	}
+}
