@@ -325,7 +325,7 @@ public class GameController : UnitySingleton<GameController>
 	private void ApplyCharacter(int id)
 	{
 		if (id >= 0 && id < m_CharacterSprites.Length) {
-			m_Player.GetComponentInChildren<SpriteRenderer>(true).sprite = m_CharacterSprites[id];
+			m_PlayerScript.playerAnimator.GetComponent<SpriteRenderer>().sprite = m_CharacterSprites[id];
 		}
 	}
 

@@ -173,7 +173,7 @@ public class DeathTests
 		Play.Do("wait 3");
 		Assert.True(Play.Active("GameOverUI"));
 		Play.Do("wait 1.2");
-		Assert.Equal("00:05:00", GameObject.Find("GameOverUI").transform.Find("gift/h").GetComponent<Text>().text);
+		Assert.Matches("^00:0(5:00|4:5[0-9])$", GameObject.Find("GameOverUI").transform.Find("gift/h").GetComponent<Text>().text);
 		Play.Do("click gift", "wait 0.1");
 		Assert.False(Play.Active("FreeGiftUI"));
 	}

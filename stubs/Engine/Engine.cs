@@ -80,10 +80,12 @@ namespace UnityEngine
 				}
 			}
 
-			// 2) a click from the host (as the EventSystem would), Start, Update
+			// 2) a click from the host (as the EventSystem's Update would), Start, Update; what the click switches on
+			// gets its first Update next frame, as in Unity
+			MonoBehaviour[] updating = Behaviours().Where(mb => mb.m_On && mb.m_Started).ToArray();
 			if (s_ClickTarget != null) DeliverClick();
 			Starts();
-			foreach (MonoBehaviour mb in Behaviours()) if (mb.m_On && mb.m_Started && !mb.m_Destroyed) Message(mb, "Update");
+			foreach (MonoBehaviour mb in updating) if (mb.m_On && mb.m_Started && !mb.m_Destroyed) Message(mb, "Update");
 
 			// 3) coroutines, then due Invokes
 			foreach (MonoBehaviour mb in Behaviours())

@@ -1,0 +1,128 @@
+// The gold store, the free gift, the characters and the photo, as a player meets them.
+using UnityEngine;
+using UnityEngine.Advertisements;
+using UnityEngine.UI;
+using Xunit;
+
+public class StoreAndGiftTests
+{
+	private static void GameOver()
+	{
+		Play.Start();
+		GameDataManager.Instance.guided = true;
+		AdStandIn.VideoReady = false;
+		Play.StartRun();
+		Play.TapAtAngle(20f, 40f);
+		Assert.True(Play.RunUntil(() => Play.Active("GameOverUI"), 4f));
+		Play.Do("wait 1.2");
+	}
+
+	[Fact]
+	public void TheGoldStoreAsksForEachProductUnpaidAndBackReturns()
+	{
+		Play.Start();
+		Play.Do("click GoldBar", "click BtnBuyGold1");
+		Assert.True(Play.Active("GoldStoreUI"));
+		Assert.False(Play.Active("Boat"));
+		Assert.DoesNotContain(AndroidJava.Calls, c => c.Method == "requestPayment");
+		Play.Do("wait 1");
+		foreach (int i in new[] { 1, 2, 3, 4 }) {
+			Play.Do("click BtnBuyGold" + i);
+			Assert.Contains(AndroidJava.Calls, c => c.Method == "requestPayment" && (string)c.Args[0] == "tothelandiap" + i);
+		}
+		Assert.Equal(0f, Play.Gold);
+		Assert.False(LocalDataManager.Instance.IsPurchased);
+
+		Play.Do("click BtnGoBack", "wait 0.5");
+		Assert.False(Play.Active("GoldStoreUI"));
+		Assert.True(Play.Active("MainUI"));
+		Assert.True(Play.Active("Boat"));
+	}
+
+	[Fact]
+	public void APaidProductAddsItsGoldAndMarksTheBuyer()
+	{
+		Play.Start();
+		Play.Do("click GoldBar", "wait 1");
+		AndroidJava.PaymentAnswer = "Success";
+		Play.Do("click BtnBuyGold2", "wait 0.1");
+		Assert.Equal(1000f, Play.Gold);
+		Assert.True(LocalDataManager.Instance.IsPurchased);
+		Assert.Equal("1000", GameObject.Find("GoldStoreUI").GetComponentInChildren<GoldBar>().textGold.text);
+	}
+
+	[Fact]
+	public void TheFreeGiftOpensAddsGoldOnceSetsTheNextGiftAndReturns()
+	{
+		GameOver();
+		Play.Do("click gift", "wait 0.5");
+		Assert.True(Play.Active("FreeGiftUI"));
+		Assert.Equal(0f, Play.Gold);
+		Play.Do("tap", "wait 0.5");
+		float gold = Play.Gold;
+		Assert.InRange(gold, 10f, 49f);
+		Assert.Equal("+" + gold, GameObject.Find("TextAddGold").GetComponent<Text>().text);
+		Play.Do("wait 2");
+		Assert.Equal(gold, Play.Gold);
+		Assert.False(Play.Active("FreeGiftUI"));
+		Assert.True(Play.Active("GameOverUI"));
+		Assert.InRange(LocalDataManager.Instance.GetFreeGiftTime(), 299L, 300L);
+	}
+
+	[Fact]
+	public void ACharacterIsRefusedWithoutGoldThenBoughtChosenAndWorn()
+	{
+		Play.Start();
+		Play.Do("click BtnCharacterBuy", "wait 0.1", "click CharacterItem(Clone) 3");
+		Assert.True(Play.Active("CharactorUI"));
+		Assert.False(LocalDataManager.Instance.IsCharacterUnlock(2));
+		Assert.Equal(0, LocalDataManager.Instance.GetSelectedCharacterId());
+
+		LocalDataManager.Instance.SetGoldCount(45);
+		Play.Do("click CharacterItem(Clone) 3", "wait 0.1");
+		Assert.True(LocalDataManager.Instance.IsCharacterUnlock(2));
+		Assert.Equal(2, LocalDataManager.Instance.GetSelectedCharacterId());
+		Assert.Equal(15f, Play.Gold);
+		Assert.Equal("Character02", Play.PlayerObject.GetComponentInChildren<SpriteRenderer>().sprite.name);
+		Assert.Contains(UnityEngine.SocialPlatforms.SocialStandIn.ReportedProgress, p => p.percent == 2 * 100 / 3);
+
+		Play.Do("click CharacterItem(Clone) 1", "wait 0.1");
+		Assert.Equal(0, LocalDataManager.Instance.GetSelectedCharacterId());
+		Assert.Equal(15f, Play.Gold);
+		Play.Do("click backBtn", "wait 0.1");
+		Assert.False(Play.Active("CharactorUI"));
+		Assert.True(Play.Active("MainUI"));
+	}
+
+	[Fact]
+	public void TheGameOverCharacterButtonPlaysOnlyWhenANewCharacterIsAffordable()
+	{
+		GameOver();
+		Animator button = GameObject.Find("b_character").GetComponent<Animator>();
+		Play.Do("wait 0.5");
+		Assert.True(button.GetCurrentAnimatorStateInfo(0).normalizedTime < 0.05f);
+		LocalDataManager.Instance.SetGoldCount(LocalDataManager.Instance.GetNewCharacterMinGold());
+		Play.Do("wait 0.5");
+		Assert.True(button.GetCurrentAnimatorStateInfo(0).normalizedTime > 0.3f);
+		Play.Do("click b_character", "wait 0.1");
+		Assert.True(Play.Active("CharactorUI"));
+	}
+
+	[Fact]
+	public void ThePhotoShowsTheScreenshotSharesItAndClosesToTheGameOverScreen()
+	{
+		GameOver();
+		Play.Do("click Screenshot", "click BtnCommonShare");
+		Assert.True(Play.Active("LayerPhoto"));
+		Assert.DoesNotContain(AndroidJava.Calls, c => c.Method == "share");
+		Play.Do("wait 1.5");
+		string file = UnitySingleton<PhotoManager>.Instance.currentScreenshotFile;
+		Assert.True(System.IO.File.Exists(file));
+		Assert.Same(UnitySingleton<PhotoManager>.Instance.screenshotTexture, GameObject.Find("ImgShot").GetComponent<Image>().sprite.texture);
+		Play.Do("click BtnCommonShare");
+		Assert.Contains(AndroidJava.Calls, c => c.Method == "share" && (string)c.Args[1] == file);
+		Play.Do("click BtnClose", "wait 0.1");
+		Assert.False(Play.Active("LayerPhoto"));
+		Assert.True(Play.Active("GameOverUI"));
+	}
+}
