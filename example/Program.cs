@@ -27,6 +27,8 @@ public static class Program
 			}
 		}
 		Engine.DataPath = Path.GetFullPath(data);
+		// A fixed seed, so that the same input plays the same run.
+		UnityEngine.Random.InitState(1);
 		Scenes.Register();
 		// A path such as Main/Score starts in the first scene and goes on to the others through the
 		// Director, as a player who had navigated there.
@@ -104,8 +106,8 @@ public static class Program
 		GameObject player = GameObject.FindGameObjectWithTag("Player");
 		if (player != null) {
 			Vector3 p = player.transform.position;
-			s.AppendLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "player x {0:0.00} y {1:0.00} angle {2:0.0}",
-				p.x, p.y, player.transform.eulerAngles.z));
+			s.AppendLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "player x {0:0.00} y {1:0.00} angle {2:0.0} look {3}",
+				p.x, p.y, player.transform.eulerAngles.z, player.GetComponent<Player>().playerAnimator.GetComponent<SpriteRenderer>().sprite.name));
 		}
 		return s.ToString().TrimEnd();
 	}

@@ -358,7 +358,7 @@ public class GameController : UnitySingleton<GameController>
 		m_Clouds.SetActive(true);
 	}
 
-	public new Camera camera {
+	public Camera camera {
 		get { return m_Camera; }
 	}
 

@@ -1,5 +1,5 @@
 // Stand-in for Unity's Android bridge (UnityEngine.AndroidJavaObject / AndroidJavaClass): there is
-// no Java side; every object made and call asked for is recorded in AndroidJava.Calls. The one
+// no Java side; every object made and call asked for is recorded in AndroidJava.Calls and logged. The one
 // proxy that answers is the payment one: "requestPayment"(sku, callbackObjectName) sends
 // OnPaymentResult("<sku>,<answer>") to that GameObject, and the answer is always unpaid
 // ("Failed") unless a test set AndroidJava.PaymentAnswer for the next request.
@@ -25,7 +25,9 @@ namespace UnityEngine
 
         internal static void Record(string className, string method, object[] args)
         {
-            Calls.Add(new AndroidJavaCall { ClassName = className, Method = method, Args = args ?? new object[0] });
+            AndroidJavaCall call = new AndroidJavaCall { ClassName = className, Method = method, Args = args ?? new object[0] };
+            Calls.Add(call);
+            Debug.Log("Android: " + call);
         }
     }
 
@@ -80,6 +82,7 @@ namespace UnityEngine
                 Debug.Log("AndroidJava: no callback object \"" + callbackObjectName + "\", payment answer dropped");
                 return;
             }
+            Debug.Log("Android: payment " + sku + " answered " + answer);
             target.SendMessage("OnPaymentResult", sku + "," + answer);
         }
     }
