@@ -67,6 +67,7 @@ public class StartAndPlayTests
 			Assert.Same(Play.Player.Floater, platform.createdFloaters[0]);
 		}
 		Assert.InRange(Play.Score, 8f, 16f);
+		Assert.InRange(Camera.main.transform.position.x - Play.PlayerObject.transform.position.x, 0f, 2f);
 		Assert.True(((GameObject)platform.createdFloaters[platform.createdFloaters.Count - 1]).GetComponent<Box>().index > lastIndex);
 		Assert.Equal("" + Play.Score, GameObject.Find("TextScore").GetComponent<Text>().text);
 	}
@@ -96,5 +97,22 @@ public class StartAndPlayTests
 		Assert.Equal(1f, Play.Gold);
 		Play.Do("wait 0.1");
 		Assert.Equal("1", GameObject.Find("GoldText").GetComponent<Text>().text);
+	}
+
+	[Fact]
+	public void LandingAgainOnTheSameFloaterGivesOneBonusGoldARun()
+	{
+		Play.Start();
+		GameDataManager.Instance.guided = true;
+		Play.StartRun();
+		GameObject floater = Play.Player.Floater;
+		Play.TapAtAngle(358f, 360f);
+		Assert.Same(floater, Play.Landed());
+		Assert.Equal(1f, Play.Gold);
+		Assert.True(Play.Active("ExtGoldTip"));
+		Assert.Equal(0f, Play.Score);
+		Play.TapAtAngle(358f, 360f);
+		Assert.Same(floater, Play.Landed());
+		Assert.Equal(1f, Play.Gold);
 	}
 }
