@@ -170,7 +170,7 @@ public static class MainUIScene
 		GameObject pausePanel = MakeUI("PausePanel", screen.transform, false);
 		Picture(pausePanel);
 		MakeUI("Bg", pausePanel.transform);
-		MakeUI("Title", pausePanel.transform);
+		Label(pausePanel.transform, "Title", "Paused");
 		Btn(pausePanel.transform, "startBtn");
 		Add<PausePanel>(pausePanel);
 		Add<MainlUIController>(screen, "m_PausePanel", pausePanel);

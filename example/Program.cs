@@ -3,14 +3,16 @@
 //   tap            one touch on the game world
 //   click NAME [N] a click on the (N-th) active button or toggle named NAME
 //   wait SECONDS   runs the loop for that much game time
-//   show           prints the active screens with their texts, the score, the gold and the player
+//   show           prints the active screens with their texts, the score, the gold, the marks of
+//                  earlier deaths in the level and the player
 // Options: --data DIR (Application.persistentDataPath), --scene NAME[/NAME...] (the first scene,
-// default Main, and those pushed after it).
+// default Main, and those pushed after it), --friend NAME:SCORE (a friend on the leaderboard).
 using System;
 using System.IO;
 using System.Linq;
 using System.Text;
 using UnityEngine;
+using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 
 public static class Program
@@ -24,6 +26,11 @@ public static class Program
 				data = args[i + 1];
 			} else if (args[i] == "--scene") {
 				scene = args[i + 1];
+			} else if (args[i] == "--friend") {
+				// A friend on the leaderboard stand-in, NAME:SCORE, as the sign-in service would return.
+				string[] friend = args[i + 1].Split(':');
+				SocialStandIn.Friends.Add(new UserProfile(friend[0], friend[0], new Texture2D(55, 55)));
+				SocialStandIn.SetScore("ToTheLandRank", friend[0], long.Parse(friend[1]));
 			}
 		}
 		Engine.DataPath = Path.GetFullPath(data);
@@ -102,6 +109,12 @@ public static class Program
 		if (LocalDataManager.Instance != null) {
 			s.AppendLine("score " + GameDataManager.Instance.Score + "  best " + LocalDataManager.Instance.GetBestScore()
 				+ "  gold " + LocalDataManager.Instance.GetGoldCount());
+		}
+		DieTipManager tips = UnityEngine.Object.FindObjectOfType<DieTipManager>();
+		if (tips != null) {
+			foreach (Transform tip in tips.transform) {
+				s.AppendLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "mark {0} x {1:0.00}", tip.name.Replace("(Clone)", ""), tip.position.x));
+			}
 		}
 		GameObject player = GameObject.FindGameObjectWithTag("Player");
 		if (player != null) {

@@ -1,6 +1,6 @@
 // The scenes the code loads by name, registered with the engine stand-in as Unity's build settings
 // would list them: "Main" (the game), "Start" (an opening screen that StartUIFinish leaves for
-// "Main") and "Score" (ScoreUIController's list of past scores).
+// "Main"), "Score" (ScoreUIController's list of past scores) and "Debug" (Main with PlayerDebug).
 using UnityEngine;
 using static SceneKit;
 
@@ -11,6 +11,11 @@ public static class Scenes
 		Engine.RegisterScene("Main", MainScene.Build);
 		Engine.RegisterScene("Start", BuildStart);
 		Engine.RegisterScene("Score", BuildScore);
+		// "Main" with PlayerDebug added to the player, as a developer would add it in the editor.
+		Engine.RegisterScene("Debug", () => {
+			MainScene.Build();
+			GameObject.FindGameObjectWithTag("Player").AddComponent<PlayerDebug>();
+		});
 	}
 
 	private static void BuildStart()

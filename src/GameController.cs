@@ -93,13 +93,12 @@ public class GameController : UnitySingleton<GameController>
 
 	void Start()
 	{
+		HEGameKit.InitGameKitModel(m_LeaderboardId, OnGameKitReady);
 		LocalDataManager data = LocalDataManager.Instance;
 		TTLAchievement.Instance.InitPoints(data.GetBestScore());
 		TTLAchievement.Instance.InitTimes(data.GetPlayTimes());
 		TTLAchievement.Instance.InitCharacters(UnlockedCharacterCount());
 		ApplyCharacter(data.GetSelectedCharacterId());
-
-		HEGameKit.InitGameKitModel(m_LeaderboardId, OnGameKitReady);
 		StartCoroutine(ShowHome());
 	}
 

@@ -258,6 +258,12 @@ namespace UnityEngine
 			}
 		}
 
+		// As in Unity, an object going inactive resets the state machine and its parameters.
+		internal override void EngineEnable(bool on)
+		{
+			if (!on && !gameObject.activeInHierarchy) { m_State = null; m_Params = null; m_Triggers.Clear(); }
+		}
+
 		// This Animator's own copies of the state's behaviour prototypes.
 		StateMachineBehaviour[] Behaviours(AnimatorState s)
 		{

@@ -1,6 +1,7 @@
 // Stand-in for Unity's Social API (UnityEngine.Social, UnityEngine.SocialPlatforms) and Google Play
 // Games' PlayGamesPlatform: a local sign-in and leaderboard service that the host and tests set up
-// through SocialStandIn and read back from it. Callbacks are called right away.
+// through SocialStandIn and read back from it. Callbacks are called right away; sign-in, reports and
+// the leaderboard UI are logged.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -70,6 +71,7 @@ namespace UnityEngine.SocialPlatforms
         public void Authenticate(Action<bool> callback)
         {
             authenticated = SocialStandIn.SignInSucceeds;
+            Debug.Log("Social: sign-in " + (authenticated ? "as " + userName : "failed"));
             if (callback != null) callback(authenticated);
         }
 
@@ -166,6 +168,7 @@ namespace GooglePlayGames
             if (ok)
             {
                 SocialStandIn.ReportedScores.Add((board, score));
+                Debug.Log("Social: score " + score + " reported to " + board);
                 Score best = SocialStandIn.Board(board).Find(s => s.userID == localUser.id);
                 if (best == null || best.value < score) SocialStandIn.SetScore(board, localUser.id, score);
             }
@@ -176,6 +179,7 @@ namespace GooglePlayGames
         {
             bool ok = localUser.authenticated;
             if (ok) SocialStandIn.ReportedProgress.Add((achievementID, progress));
+            if (ok) Debug.Log("Social: achievement " + achievementID + " at " + progress + "%");
             if (callback != null) callback(ok);
         }
 
@@ -198,7 +202,8 @@ namespace GooglePlayGames
         public void ShowLeaderboardUI()
         {
             SocialStandIn.LeaderboardUIShown++;
-            Debug.Log("Social: leaderboard UI asked for");
+            Debug.Log("Social: leaderboard UI asked for" + string.Concat(SocialStandIn.Leaderboards.Select(b => "; " + b.Key + ": "
+                + string.Join(", ", b.Value.OrderByDescending(s => s.value).Select(s => s.userID + " " + s.value)))));
         }
     }
 }
