@@ -42,7 +42,9 @@ public static class MainScene
 			Make("Flame", fire.transform);
 			fireList.Add(Add<Fire>(fire, "m_Delay", 0.5f * i));
 		}
-		Add<BoatFires>(fires, "m_Fires", fireList.ToArray());
+		BoatFires boatFires = Add<BoatFires>(fires, "m_Fires", fireList.ToArray());
+		GameObject fireManager = Make("FireManager", prefabs);
+		Add<FireManager>(fireManager, "m_Delay", 1f);
 
 		GameObject player = BuildPlayer(boat);
 		Add<Camera2DFollow>(cameraObject, "target", player.transform, "enable", false);
@@ -95,7 +97,7 @@ public static class MainScene
 
 		GameObject controller = Make("GameController", null, tag: "GameController");
 		GameController gameController = Add<GameController>(controller,
-			"m_Camera", camera, "m_Stage", stage, "m_Platform", platform, "m_Player", player, "m_Boat", boat,
+			"m_Camera", camera, "m_Stage", stage, "m_Platform", platform, "m_Player", player, "m_Boat", boat, "m_BoatFires", boatFires, "m_FireManager", fireManager,
 			"m_Clouds", clouds, "m_WaterMove", waterMove, "m_DecorationManager", decoration, "m_ExtGoldTip", extGoldTip,
 			"m_CameraHomeX", -2.72f, "m_CharacterSprites", CharacterSprites());
 		MainUIScene.Build(gameController);

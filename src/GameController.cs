@@ -23,6 +23,10 @@ public class GameController : UnitySingleton<GameController>
 	[SerializeField]
 	private GameObject m_Boat;
 	[SerializeField]
+	private BoatFires m_BoatFires;
+	[SerializeField]
+	private GameObject m_FireManager;
+	[SerializeField]
 	private GameObject m_Clouds;
 	[SerializeField]
 	private WaterMove m_WaterMove;
@@ -154,6 +158,7 @@ public class GameController : UnitySingleton<GameController>
 		m_PlayerScript.playerAnimator.Play("Idle", -1, 0f);
 
 		m_CameraFollow.enable = false;
+		m_BoatFires.Reset();
 		m_Stage.Generate();
 	}
 
@@ -176,8 +181,10 @@ public class GameController : UnitySingleton<GameController>
 		ResetWorld();
 		m_CameraFollow.LookAtPosition(m_PlayerStartPosition);
 		m_WaterMove.Reset();
-		// The player's "In" state starts the run when it ends (PlayerIn).
+		// The run starts when the player's "In" state ends (PlayerIn), or at the latest when the
+		// boat's fires are lit again (FireManager).
 		m_PlayerScript.playerAnimator.Play("In", -1, 0f);
+		Instantiate(m_FireManager);
 	}
 
 	public void GameStart()
