@@ -63,6 +63,18 @@ public class DeathTests
 	}
 
 	[Fact]
+	public void AWhalesWaterPillarKillsThePlayerAsAFishDoes()
+	{
+		StartGuidedRun();
+		AdStandIn.VideoReady = false;
+		Object.FindObjectOfType<BlockManager>().Clear();
+		Object.FindObjectOfType<BlockManager>().CreateWhale(new Vector2(Play.PlayerObject.transform.position.x + 1.5f, 0));
+		Assert.True(Play.RunUntil(() => GameObject.Find("Waterpillar(Clone)") != null, 5f));
+		Assert.True(Play.RunUntil(() => Play.Active("DieTip"), 2f));
+		Assert.Equal(Singleton<Localizatron>.Instance.Translate("kDieTip2"), TextOf("DieTip", "Text"));
+	}
+
+	[Fact]
 	public void ABirdHitsThePlayerOffTheFloater()
 	{
 		StartGuidedRun();
