@@ -18,6 +18,7 @@ public class StartAndPlayTests
 		Assert.True(platform.createdFloaters.Count >= 9);
 		Assert.False(platform.inPlatform);
 		Assert.Null(Play.Player.Floater);
+		Assert.Equal(0, platform.dieTipManager.transform.childCount);
 	}
 
 	[Fact]
@@ -114,5 +115,25 @@ public class StartAndPlayTests
 		Play.TapAtAngle(358f, 360f);
 		Assert.Same(floater, Play.Landed());
 		Assert.Equal(1f, Play.Gold);
+	}
+
+	// A landing is full when the whole player stands on the floater, part when it overhangs (pulled
+	// back in when far out), border when the foot is off.
+	[Fact]
+	public void ALandingIsFullPartOrBorderByWhereTheFootIs()
+	{
+		Play.Start();
+		Transform floater = new GameObject("Top").transform;
+		floater.position = new Vector3(10, 0.2f, 0);
+		Vector2 player = new Vector2(0.5f, 0.55f);
+		Vector2 size = new Vector2(1.2f, 0.4f);
+		CollideCheck.CheckResult full = CollideCheck.CheckStayOnFloater(null, player, new Vector3(10.3f, 0.2f, 0), floater, size, Vector3.zero, 2f, 1f);
+		CollideCheck.CheckResult part = CollideCheck.CheckStayOnFloater(null, player, new Vector3(10.5f, 0.2f, 0), floater, size, Vector3.zero, 2f, 1f);
+		CollideCheck.CheckResult border = CollideCheck.CheckStayOnFloater(null, player, new Vector3(9.3f, 0.2f, 0), floater, size, Vector3.zero, 2f, 1f);
+		Assert.Equal(CollideCheck.StayType.Full, full.result);
+		Assert.Equal(CollideCheck.StayType.Part, part.result);
+		Assert.True(part.edgeRate > 1f);
+		Assert.Equal(-0.15f, part.adjustment, 3);
+		Assert.Equal(CollideCheck.StayType.Border, border.result);
 	}
 }
