@@ -1,6 +1,7 @@
 /*
- * The game's sounds: background music on one AudioSource, effects as one-shots on another. Both
- * sources are added in Awake; the clips are set in the scene and an unset effect clip plays nothing.
+ * The game's sounds: background music (from the start) on one AudioSource, effects as one-shots
+ * on another. Both sources are added in Awake; the clips are set in the scene and an unset effect
+ * clip plays nothing.
  */
 using UnityEngine;
 
@@ -34,6 +35,11 @@ public class GameSound : UnitySingleton<GameSound>
 		m_MusicSource.clip = m_Music;
 		m_MusicSource.loop = true;
 		m_EffectSource = gameObject.AddComponent<AudioSource> ();
+	}
+
+	void Start ()
+	{
+		PlayMusic ();
 	}
 
 	public void PlayMusic ()
