@@ -11,13 +11,7 @@ public class DeathTests
 	private static void StartGuidedRun()
 	{
 		Play.Start();
-		GameDataManager.Instance.guided = true;
-		Play.StartRun();
-	}
-
-	private static string TextOf(string screen, string name)
-	{
-		return GameObject.Find(screen).transform.Find(name).GetComponent<Text>().text;
+		Play.StartGuidedRun();
 	}
 
 	[Fact]
@@ -29,12 +23,12 @@ public class DeathTests
 		Play.Landed();
 		Play.TapAtAngle(20f, 40f);
 		Assert.True(Play.RunUntil(() => Play.Active("DieTip"), 3f));
-		Assert.Equal(Singleton<Localizatron>.Instance.Translate("kDieTip0"), TextOf("DieTip", "Text"));
+		Assert.Equal(Singleton<Localizatron>.Instance.Translate("kDieTip0"), Play.TextOf("DieTip", "Text"));
 		Assert.True(Play.RunUntil(() => Play.Active("GameOverUI"), 3f));
 		Assert.False(Play.Active("InGameUI"));
 		Play.Do("wait 1.5");
-		Assert.Equal("2", TextOf("GameOverUI", "TextScore"));
-		Assert.Equal("2", TextOf("GameOverUI", "TextBestScore"));
+		Assert.Equal("2", Play.TextOf("GameOverUI", "TextScore"));
+		Assert.Equal("2", Play.TextOf("GameOverUI", "TextBestScore"));
 		Assert.True(Play.Active("NewTitle"));
 		Assert.Equal(2f, LocalDataManager.Instance.GetBestScore());
 		Assert.Equal(1, LocalDataManager.Instance.GetPlayTimes());
@@ -57,7 +51,7 @@ public class DeathTests
 		Object.FindObjectOfType<BlockManager>().Clear();
 		Object.FindObjectOfType<BlockManager>().CreateFish(new Vector2(Play.PlayerObject.transform.position.x, 0));
 		Assert.True(Play.RunUntil(() => Play.Active("DieTip"), 5f));
-		Assert.Equal(Singleton<Localizatron>.Instance.Translate("kDieTip2"), TextOf("DieTip", "Text"));
+		Assert.Equal(Singleton<Localizatron>.Instance.Translate("kDieTip2"), Play.TextOf("DieTip", "Text"));
 		Assert.True(Play.RunUntil(() => Play.Active("GameOverUI"), 3f));
 		Assert.Equal((int)DieType.HitByFish, LocalDataManager.Instance.GetDieType());
 	}
@@ -71,7 +65,7 @@ public class DeathTests
 		Object.FindObjectOfType<BlockManager>().CreateWhale(new Vector2(Play.PlayerObject.transform.position.x + 1.5f, 0));
 		Assert.True(Play.RunUntil(() => GameObject.Find("Waterpillar(Clone)") != null, 5f));
 		Assert.True(Play.RunUntil(() => Play.Active("DieTip"), 2f));
-		Assert.Equal(Singleton<Localizatron>.Instance.Translate("kDieTip2"), TextOf("DieTip", "Text"));
+		Assert.Equal(Singleton<Localizatron>.Instance.Translate("kDieTip2"), Play.TextOf("DieTip", "Text"));
 	}
 
 	[Fact]
@@ -81,7 +75,7 @@ public class DeathTests
 		AdStandIn.VideoReady = false;
 		Object.FindObjectOfType<BlockManager>().CreateBird(Play.PlayerObject.transform.position.y);
 		Assert.True(Play.RunUntil(() => Play.Active("DieTip"), 6f));
-		Assert.Equal(Singleton<Localizatron>.Instance.Translate("kDieTip3"), TextOf("DieTip", "Text"));
+		Assert.Equal(Singleton<Localizatron>.Instance.Translate("kDieTip3"), Play.TextOf("DieTip", "Text"));
 		Assert.True(Play.RunUntil(() => Play.Active("GameOverUI"), 3f));
 		Assert.Equal(0f, Play.PlayerObject.transform.localScale.x);
 	}
@@ -96,7 +90,7 @@ public class DeathTests
 		Assert.True(Play.RunUntil(() => Play.Active("ReviveUI"), 3f));
 		Assert.True(GameEngine.instance.pause);
 		Play.Do("wait 2.6");
-		Assert.Equal("3", TextOf("ReviveUI", "TextCountdown"));
+		Assert.Equal("3", Play.TextOf("ReviveUI", "TextCountdown"));
 		Play.Do("click BtnPlay", "wait 0.1");
 		Assert.Equal(1, AdStandIn.VideosShown);
 		Assert.False(Play.Active("ReviveUI"));
@@ -130,17 +124,8 @@ public class DeathTests
 	private static void GameOver(int score, float wait = 1.2f)
 	{
 		StartGuidedRun();
-		DeclineRevive(score);
+		Play.DeclineRevive(score);
 		Play.Do("wait " + wait);
-	}
-
-	private static void DeclineRevive(int score)
-	{
-		GameDataManager.Instance.Score = score;
-		JumpIntoTheWater();
-		Assert.True(Play.RunUntil(() => Play.Active("ReviveUI"), 3f));
-		Play.Do("click BtnCancel");
-		Assert.True(Play.RunUntil(() => Play.Active("GameOverUI"), 4f));
 	}
 
 	[Fact]
@@ -199,7 +184,7 @@ public class DeathTests
 		LocalDataManager.Instance.IsPurchased = true;
 		Play.Do("click restart");
 		Assert.True(Play.RunUntil(() => Play.Player.Floater != null && Play.Player.CanJump(), 8f));
-		DeclineRevive(30);
+		Play.DeclineRevive(30);
 		Play.Do("wait 0.1");
 		Assert.Equal(0, AdStandIn.InterstitialsShown);
 	}
@@ -233,9 +218,8 @@ public class DeathTests
 			SocialStandIn.SetScore("ToTheLandRank", "friend", 10);
 		});
 		LocalDataManager.Instance.SetBestScore(12);
-		GameDataManager.Instance.guided = true;
-		Play.StartRun();
-		DeclineRevive(0);
+		Play.StartGuidedRun();
+		Play.DeclineRevive(0);
 		Assert.Equal(0, LocalDataManager.Instance.GetLastDiePosition());
 		Play.Do("wait 1.2", "click restart", "wait 0.1");
 

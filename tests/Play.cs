@@ -6,6 +6,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.SocialPlatforms;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -89,6 +90,29 @@ public static class Play
 	{
 		Do("click BtnStartGame");
 		Assert.True(RunUntil(() => Player.Floater != null, 8f));
+	}
+
+	// A run of a player who has done the guide already.
+	public static void StartGuidedRun()
+	{
+		GameDataManager.Instance.guided = true;
+		StartRun();
+	}
+
+	// Jumps backwards into the water from where the player stands, declines the revive and waits for
+	// the game-over screen; the run ends with the given score.
+	public static void DeclineRevive(int score)
+	{
+		GameDataManager.Instance.Score = score;
+		TapAtAngle(20f, 40f);
+		Assert.True(RunUntil(() => Active("ReviveUI"), 3f));
+		Do("click BtnCancel");
+		Assert.True(RunUntil(() => Active("GameOverUI"), 4f));
+	}
+
+	public static string TextOf(string screen, string name)
+	{
+		return GameObject.Find(screen).transform.Find(name).GetComponent<Text>().text;
 	}
 
 	// Waits until the player stands at an angle within [min, max] and can jump, then taps.

@@ -9,19 +9,10 @@ using Xunit;
 
 public class ProgressAndKitTests
 {
-	private static string TextOf(string screen, string name)
-	{
-		return GameObject.Find(screen).transform.Find(name).GetComponent<Text>().text;
-	}
-
 	// From a run into the water, declining the revive, to the game-over screens.
 	private static void GameOver(int score)
 	{
-		GameDataManager.Instance.Score = score;
-		Play.TapAtAngle(20f, 40f);
-		Assert.True(Play.RunUntil(() => Play.Active("ReviveUI") || Play.Active("GameOverUI"), 4f));
-		Play.Do("click BtnCancel");
-		Assert.True(Play.RunUntil(() => Play.Active("GameOverUI"), 4f));
+		Play.DeclineRevive(score);
 		Play.Do("wait 1.2");
 	}
 
@@ -35,8 +26,7 @@ public class ProgressAndKitTests
 		Assert.Equal(-1, data.GetLastDiePosition());
 		Assert.False(data.GetGuided());
 
-		GameDataManager.Instance.guided = true;
-		Play.StartRun();
+		Play.StartGuidedRun();
 		GameOver(7);
 		Play.Do("click gift", "wait 4");
 		GameController.Instance.AddGameGold(40);
@@ -68,8 +58,7 @@ public class ProgressAndKitTests
 		Assert.Equal("Friend", ((HEUserProfile)HEGameKit.GetFriendsData()["friend"]).name);
 		Assert.Equal("friend", GameDataManager.Instance.friendScores[10].id);
 
-		GameDataManager.Instance.guided = true;
-		Play.StartRun();
+		Play.StartGuidedRun();
 		GameOver(3);
 		Assert.Contains(("ToTheLandRank", 3L), SocialStandIn.ReportedScores);
 		// the first run: 3 of the 20 points of the first point achievement, 1 of the 50 runs of the first
@@ -125,8 +114,7 @@ public class ProgressAndKitTests
 		Assert.True(Play.RunUntil(() => Play.Active("GuideTips"), 5f));
 
 		Play.Start("Debug");
-		GameDataManager.Instance.guided = true;
-		Play.StartRun();
+		Play.StartGuidedRun();
 		Assert.True(Play.RunUntil(() => GameEngine.instance.pause, 5f));
 		float angle = Play.PlayerObject.GetComponentInChildren<Animator>().transform.eulerAngles.z;
 		Assert.InRange(angle, 326f, 334f);
@@ -142,12 +130,11 @@ public class ProgressAndKitTests
 	public void TheOlderScreensShowWithTheirKindAndSwitchThroughUIDirector()
 	{
 		Play.Start();
-		GameDataManager.Instance.guided = true;
-		Play.StartRun();
+		Play.StartGuidedRun();
 		Assert.True(Play.Active("MainlUI"));
 		GameController.Instance.AddGameGold(5);
 		Play.Do("wait 0.1");
-		Assert.Equal("5", TextOf("GoldPanel", "GoldText"));
+		Assert.Equal("5", Play.TextOf("GoldPanel", "GoldText"));
 		Play.Do("click pauseBtn", "wait 1");
 		Assert.True(Play.Active("PausePanel"));
 		Assert.Equal(0f, Time.timeScale);
@@ -156,16 +143,16 @@ public class ProgressAndKitTests
 		Assert.False(GameEngine.instance.pause);
 
 		GameOver(4);
-		Assert.Equal("4", TextOf("GameOverUIController", "Score"));
-		Assert.Equal("4", TextOf("GameOverUIController", "HighestScore"));
-		Assert.Equal("00:00:00", TextOf("GameOverUIController", "GiftTimeLeft"));
+		Assert.Equal("4", Play.TextOf("GameOverUIController", "Score"));
+		Assert.Equal("4", Play.TextOf("GameOverUIController", "HighestScore"));
+		Assert.Equal("00:00:00", Play.TextOf("GameOverUIController", "GiftTimeLeft"));
 		Play.Do("click giftBtn");
 		Assert.True(Play.Active("GiftPanel"));
-		TimeSpan left = TimeSpan.Parse(TextOf("GameOverUIController", "GiftTimeLeft"));
+		TimeSpan left = TimeSpan.Parse(Play.TextOf("GameOverUIController", "GiftTimeLeft"));
 		Play.Do("wait 1.5");
 		Assert.True(Play.Gold >= 15);
 		Assert.False(Play.Active("GiftPanel"));
-		Assert.Equal(left.TotalSeconds - 1, TimeSpan.Parse(TextOf("GameOverUIController", "GiftTimeLeft")).TotalSeconds);
+		Assert.Equal(left.TotalSeconds - 1, TimeSpan.Parse(Play.TextOf("GameOverUIController", "GiftTimeLeft")).TotalSeconds);
 		float gold = Play.Gold;
 		Play.Do("click giftBtn", "wait 1.5");
 		Assert.True(Play.Gold >= gold + 10);

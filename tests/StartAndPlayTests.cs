@@ -58,8 +58,7 @@ public class StartAndPlayTests
 	public void JumpsAtTheRightAngleLandScoreAndKeepTheLevelGenerating()
 	{
 		Play.Start();
-		GameDataManager.Instance.guided = true;
-		Play.StartRun();
+		Play.StartGuidedRun();
 		Platform platform = GameController.Instance.platform;
 		int lastIndex = ((GameObject)platform.createdFloaters[platform.createdFloaters.Count - 1]).GetComponent<Box>().index;
 		for (int i = 1; i <= 8; i++) {
@@ -77,8 +76,7 @@ public class StartAndPlayTests
 	public void AJumpOverAFloaterScoresTwoToThePowerOfTheDistance()
 	{
 		Play.Start();
-		GameDataManager.Instance.guided = true;
-		Play.StartRun();
+		Play.StartGuidedRun();
 		Play.Player.jumpForce = 8.5f;
 		Play.TapAtAngle(331.5f, 333.5f);
 		Assert.Equal(2, Play.Landed().GetComponent<Box>().index);
@@ -89,8 +87,7 @@ public class StartAndPlayTests
 	public void GoldOnTheJumpsPathIsPickedUpAndShownInTheGoldCount()
 	{
 		Play.Start();
-		GameDataManager.Instance.guided = true;
-		Play.StartRun();
+		Play.StartGuidedRun();
 		Vector3 from = Play.PlayerObject.transform.position;
 		Object.FindObjectOfType<RewardManager>().AddReward(new Vector2(from.x + 1.59f, from.y + 1.38f));
 		Play.TapAtAngle(329.5f, 330.5f);
@@ -104,8 +101,7 @@ public class StartAndPlayTests
 	public void LandingAgainOnTheSameFloaterGivesOneBonusGoldARun()
 	{
 		Play.Start();
-		GameDataManager.Instance.guided = true;
-		Play.StartRun();
+		Play.StartGuidedRun();
 		GameObject floater = Play.Player.Floater;
 		Play.TapAtAngle(358f, 360f);
 		Assert.Same(floater, Play.Landed());

@@ -9,11 +9,8 @@ public class StoreAndGiftTests
 	private static void GameOver()
 	{
 		Play.Start();
-		GameDataManager.Instance.guided = true;
-		AdStandIn.VideoReady = false;
-		Play.StartRun();
-		Play.TapAtAngle(20f, 40f);
-		Assert.True(Play.RunUntil(() => Play.Active("GameOverUI"), 4f));
+		Play.StartGuidedRun();
+		Play.DeclineRevive(0);
 		Play.Do("wait 1.2");
 	}
 
