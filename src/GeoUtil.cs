@@ -25,10 +25,18 @@ public static class GeoUtil
 	/// </summary>
 	public static float CalcJumpCoordY(float jumpForce, float angle, float x)
 	{
+		Vector2 v = JumpVelocity(jumpForce, angle);
+		float t = x / v.x;
+		return v.y * t + 0.5f * Physics2D.gravity.y * t * t;
+	}
+
+	/// <summary>
+	/// The launch velocity Player.Jump gives at z rotation angle: jumpForce along angle+90 degrees,
+	/// always upward.
+	/// </summary>
+	public static Vector2 JumpVelocity(float jumpForce, float angle)
+	{
 		float rad = Mathf.Deg2Rad * (angle + 90);
-		float vx = Mathf.Cos(rad) * jumpForce;
-		float vy = Mathf.Abs(Mathf.Sin(rad)) * jumpForce;
-		float t = x / vx;
-		return vy * t + 0.5f * Physics2D.gravity.y * t * t;
+		return new Vector2(Mathf.Cos(rad), Mathf.Abs(Mathf.Sin(rad))) * jumpForce;
 	}
 }

@@ -31,9 +31,7 @@ public class GuideLine : MonoBehaviour
 		if (!m_UpdateEnable || m_Points == null) {
 			return;
 		}
-		// The launch velocity as Player.Jump gives it: jumpForce along the player's angle + 90.
-		float angle = Mathf.Deg2Rad * (m_Transform.eulerAngles.z + 90);
-		Vector3 velocity = new Vector3(Mathf.Cos(angle), Mathf.Abs(Mathf.Sin(angle)), 0) * m_Player.jumpForce;
+		Vector3 velocity = GeoUtil.JumpVelocity(m_Player.jumpForce, m_Transform.eulerAngles.z);
 		Vector3 gravity = Physics2D.gravity;
 		Vector3 start = m_Transform.position;
 		for (int i = 0; i < m_Points.Length; i++) {
