@@ -101,9 +101,6 @@ public class UIManager
 		GameObject older = OlderScreen(ui);
 		if (older) {
 			older.SetActive(true);
-			if (older.GetComponent<GameOverUIController>()) {
-				older.GetComponent<GameOverUIController>().InitValues();
-			}
 		}
 		switch (ui) {
 		case EUI.MAIN_UI:
@@ -118,6 +115,9 @@ public class UIManager
 			break;
 		case EUI.GAME_OVER_UI:
 			m_GameOverUI.ShowUI();
+			if (older) {
+				older.GetComponent<GameOverUIController>().InitValues();
+			}
 			break;
 		case EUI.GOLD_STORE_UI:
 			m_GoldStoreUI.ShowUI();
