@@ -119,7 +119,7 @@ public static class MainScene
 		Rigidbody2D body = player.AddComponent<Rigidbody2D>();
 		body.isKinematic = true;
 		Box(player, 0.5f, 0.55f, false);
-		Add<Adsorb>(player);
+		Add<Adsorb>(player, "m_TargetTransform", boat.transform);
 		GameObject dot = Make("GuideDot", Make("PlayerPrefabs", player.transform, active: false).transform);
 		Art(dot, 0.1f, 0.1f);
 		Add<GuideLine>(player, "m_Dot", dot);

@@ -53,7 +53,7 @@ public static class MainUIScene
 		GameObject box = MakeUI("GiftBox", content.transform);
 		Picture(box);
 		Animated(box, "closed", new State("closed", 1f) { loop = true },
-			new State("appear", 2f) { events = { Ev(0.6f, "DoAnimationEvent", "OpenBoxComplete"), Ev(0.95f, "DoAnimationEvent", "AllComplete") } });
+			new State("appear", 2f) { events = { Ev(0.5f, "DoAnimationEvent", "OpenBoxComplete"), Ev(0.95f, "DoAnimationEvent", "AllComplete") } });
 		Add<GiftBox>(box);
 		FreeGiftContentUI giftContent = Add<FreeGiftContentUI>(content, "giftBoxGO", box);
 		FreeGiftUI giftUI = Add<FreeGiftUI>(gift, "textAddGold", addGold, "freeGiftContentUI", giftContent);

@@ -9,6 +9,7 @@ public class Adsorb : MonoBehaviour
 {
 	[SerializeField]
 	private bool m_Enable = false;
+	[SerializeField]
 	private Transform m_TargetTransform;
 	private Vector3 m_AdsorbPosition = Vector3.zero;
 	private Rect m_Range;

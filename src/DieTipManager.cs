@@ -82,7 +82,7 @@ public class DieTipManager : MonoBehaviour
 
 	public bool IsLastDiePosition (int index)
 	{
-		return LocalDataManager.Instance.lastDiePosition >= 0 && LocalDataManager.Instance.lastDiePosition + 2 == index;
+		return LocalDataManager.Instance.lastDiePosition + 2 == index;
 	}
 
 	public int ScoreToStep (int score)

@@ -39,7 +39,6 @@ public class FreeGiftUI : MonoBehaviour {
 		{
 			if(freeGiftContentUI.boxStatus == 0 && m_CurBoxStatus == 0)
 			{
-				m_CurBoxStatus = 1;
 				freeGiftContentUI.FastForward();
 				StartShowTipsAnimation();
 			}else if(freeGiftContentUI.boxStatus == 2)

@@ -1,7 +1,7 @@
 /*
  * The floaters of the level, on a child of the Stage. AddFloater lays them left to right from
  * generatePos (in the Platform's local space: the x of the last floater added) and numbers their
- * Boxes; the Player reports touching, settling on and leaving floaters, and the Platform starts
+ * Boxes from 1, the boat being step 0; the Player reports touching, settling on and leaving floaters, and the Platform starts
  * the floater's bobbing, rolls birds, drops the floaters left behind and asks the Stage for more
  * level when few floaters are left ahead.
  */
@@ -34,7 +34,7 @@ public class Platform : MonoBehaviour
 	private int m_GenerateAheadCount = 3;
 
 	private Vector2 m_GeneratePos;
-	private int m_StartIndex = 0;
+	private int m_StartIndex = 1;
 	private bool m_InPlatform = false;
 	private ArrayList m_CreatedFloaters = new ArrayList();
 	private GameObject m_EndFloater;
@@ -129,7 +129,7 @@ public class Platform : MonoBehaviour
 		m_CreatedFloaters.Clear();
 		m_EndFloater = null;
 		m_GeneratePos = m_StartGeneratePos;
-		m_StartIndex = 0;
+		m_StartIndex = 1;
 		m_InPlatform = false;
 		m_BlockManager.Clear();
 		m_RewardManager.Clear();

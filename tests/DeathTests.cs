@@ -32,7 +32,7 @@ public class DeathTests
 		Assert.True(Play.Active("NewTitle"));
 		Assert.Equal(2f, LocalDataManager.Instance.GetBestScore());
 		Assert.Equal(1, LocalDataManager.Instance.GetPlayTimes());
-		Assert.Equal(1, LocalDataManager.Instance.GetLastDiePosition());
+		Assert.Equal(2, LocalDataManager.Instance.GetLastDiePosition());
 		Assert.Equal((int)DieType.InWater, LocalDataManager.Instance.GetDieType());
 		Assert.Contains(("ToTheLandRank", 2L), SocialStandIn.ReportedScores);
 	}
@@ -98,7 +98,7 @@ public class DeathTests
 		Assert.True(Play.Player.CanJump());
 		Assert.True(Play.Active("InGameUI"));
 		Play.TapAtAngle(328f, 334f);
-		Assert.Equal(2, Play.Landed().GetComponent<Box>().index);
+		Assert.Equal(3, Play.Landed().GetComponent<Box>().index);
 	}
 
 	[Fact]
@@ -145,7 +145,7 @@ public class DeathTests
 		Assert.False(Play.Active("GameOverUI"));
 		Assert.Equal(0f, Play.Score);
 		Play.StartRun();
-		Assert.Equal(0, Play.Player.Floater.GetComponent<Box>().index);
+		Assert.Equal(1, Play.Player.Floater.GetComponent<Box>().index);
 	}
 
 	[Fact]
@@ -157,7 +157,7 @@ public class DeathTests
 		Play.Do("wait 1", "click restart");
 		Assert.True(Play.RunUntil(() => Play.Active("InGameUI"), 3f));
 		Assert.True(Play.RunUntil(() => Play.Player.Floater != null, 3f));
-		Assert.Equal(0, Play.Player.Floater.GetComponent<Box>().index);
+		Assert.Equal(1, Play.Player.Floater.GetComponent<Box>().index);
 		Assert.Equal(0f, Play.Score);
 	}
 
@@ -206,7 +206,7 @@ public class DeathTests
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(GameEngine.instance.pause);
 		Play.TapAtAngle(328f, 334f);
-		Assert.Equal(1, Play.Landed().GetComponent<Box>().index);
+		Assert.Equal(2, Play.Landed().GetComponent<Box>().index);
 	}
 
 	[Fact]
@@ -220,7 +220,7 @@ public class DeathTests
 		LocalDataManager.Instance.SetBestScore(12);
 		Play.StartGuidedRun();
 		Play.DeclineRevive(0);
-		Assert.Equal(0, LocalDataManager.Instance.GetLastDiePosition());
+		Assert.Equal(1, LocalDataManager.Instance.GetLastDiePosition());
 		Play.Do("wait 1.2", "click restart", "wait 0.1");
 
 		Transform tips = Object.FindObjectOfType<DieTipManager>().transform;
@@ -228,7 +228,7 @@ public class DeathTests
 		Transform own = tips.Find("DieTip(Clone)");
 		Assert.InRange(own.position.x, floaters[0].transform.position.x, floaters[1].transform.position.x);
 		Transform friendTip = tips.Find("FriendDieTip(Clone)");
-		Assert.InRange(friendTip.position.x, floaters[7].transform.position.x, floaters[8].transform.position.x);
+		Assert.InRange(friendTip.position.x, floaters[6].transform.position.x, floaters[7].transform.position.x);
 		Assert.Equal(110, friendTip.GetComponent<FriendDieTip>().head.sprite.texture.width);
 		Assert.Equal(0.5f, friendTip.GetComponent<FriendDieTip>().head.transform.localScale.x);
 	}

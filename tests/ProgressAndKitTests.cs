@@ -123,7 +123,7 @@ public class ProgressAndKitTests
 		Assert.True(GameEngine.instance.pause);
 		Play.Do("tap");
 		Assert.False(GameEngine.instance.pause);
-		Assert.True(Play.RunUntil(() => Play.Player.Floater.GetComponent<Box>().index == 1, 3f));
+		Assert.True(Play.RunUntil(() => Play.Player.Floater.GetComponent<Box>().index == 2, 3f));
 	}
 
 	[Fact]
@@ -167,7 +167,7 @@ public class ProgressAndKitTests
 		Assert.True(Play.Active("GameOverUIController"));
 		Play.Do("click restartBtn");
 		Assert.True(Play.RunUntil(() => Play.Active("MainlUI") && Play.Player.Floater != null, 8f));
-		Assert.Equal(0, Play.Player.Floater.GetComponent<Box>().index);
+		Assert.Equal(1, Play.Player.Floater.GetComponent<Box>().index);
 	}
 
 	[Fact]

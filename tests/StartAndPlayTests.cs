@@ -30,7 +30,7 @@ public class StartAndPlayTests
 		Play.StartRun();
 		Assert.True(Play.Active("InGameUI"));
 		Assert.False(Play.Active("MainUI"));
-		Assert.Equal(0, Play.Player.Floater.GetComponent<Box>().index);
+		Assert.Equal(1, Play.Player.Floater.GetComponent<Box>().index);
 		Assert.True(GameController.Instance.platform.inPlatform);
 		Assert.Equal(0f, Play.Score);
 	}
@@ -48,7 +48,7 @@ public class StartAndPlayTests
 
 		Play.Do("tap");
 		GameObject floater = Play.Landed();
-		Assert.Equal(1, floater.GetComponent<Box>().index);
+		Assert.Equal(2, floater.GetComponent<Box>().index);
 		Assert.True(Play.Score >= 1);
 		Assert.False(Play.Active("GuideTips"));
 		Assert.True(GameDataManager.Instance.guided);
@@ -57,13 +57,14 @@ public class StartAndPlayTests
 	[Fact]
 	public void JumpsAtTheRightAngleLandScoreAndKeepTheLevelGenerating()
 	{
-		Play.Start();
+		// A seed whose first eight gaps are all one floater wide.
+		Play.Start(seed: 7);
 		Play.StartGuidedRun();
 		Platform platform = GameController.Instance.platform;
 		int lastIndex = ((GameObject)platform.createdFloaters[platform.createdFloaters.Count - 1]).GetComponent<Box>().index;
 		for (int i = 1; i <= 8; i++) {
 			Play.TapAtAngle(328f, 334f);
-			Assert.Equal(i, Play.Landed().GetComponent<Box>().index);
+			Assert.Equal(i + 1, Play.Landed().GetComponent<Box>().index);
 			Assert.Same(Play.Player.Floater, platform.createdFloaters[0]);
 		}
 		Assert.InRange(Play.Score, 8f, 16f);
@@ -79,7 +80,7 @@ public class StartAndPlayTests
 		Play.StartGuidedRun();
 		Play.Player.jumpForce = 8.5f;
 		Play.TapAtAngle(331.5f, 333.5f);
-		Assert.Equal(2, Play.Landed().GetComponent<Box>().index);
+		Assert.Equal(3, Play.Landed().GetComponent<Box>().index);
 		Assert.InRange(Play.Score, 4f, 5f);
 	}
 
