@@ -3,7 +3,6 @@
 // proxy that answers is the payment one: "requestPayment"(sku, callbackObjectName) sends
 // OnPaymentResult("<sku>,<answer>") to that GameObject, and the answer is always unpaid
 // ("Failed") unless a test set AndroidJava.PaymentAnswer for the next request.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -31,7 +30,7 @@ namespace UnityEngine
         }
     }
 
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         public string className { get; }
 
@@ -48,29 +47,12 @@ namespace UnityEngine
             if (methodName == "requestPayment") AnswerPayment((string)args[0], (string)args[1]);
         }
 
-        public T Call<T>(string methodName, params object[] args)
-        {
-            AndroidJava.Record(className, methodName, args);
-            return default(T);
-        }
-
-        public void CallStatic(string methodName, params object[] args) { AndroidJava.Record(className, methodName, args); }
-
-        public T CallStatic<T>(string methodName, params object[] args)
-        {
-            AndroidJava.Record(className, methodName, args);
-            return default(T);
-        }
-
+        // The game asks only for UnityPlayer.currentActivity.
         public T GetStatic<T>(string fieldName)
         {
             AndroidJava.Record(className, fieldName, null);
-            if (className == "com.unity3d.player.UnityPlayer" && fieldName == "currentActivity")
-                return (T)(object)new AndroidJavaObject("android.app.Activity");
-            return default(T);
+            return (T)(object)new AndroidJavaObject("android.app.Activity");
         }
-
-        public void Dispose() { }
 
         private static void AnswerPayment(string sku, string callbackObjectName)
         {

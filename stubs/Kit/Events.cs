@@ -13,9 +13,7 @@ namespace UnityEngine.Events
     {
         private readonly List<UnityAction> m_Calls = new List<UnityAction>();
         public void AddListener(UnityAction call) { m_Calls.Add(call); }
-        public void RemoveListener(UnityAction call) { m_Calls.Remove(call); }
-        public void RemoveAllListeners() { m_Calls.Clear(); }
-        // A copy, so listeners may add or remove listeners while being called.
+        // A copy, so listeners may add listeners while being called.
         public void Invoke() { foreach (UnityAction call in m_Calls.ToArray()) call(); }
     }
 
@@ -24,7 +22,6 @@ namespace UnityEngine.Events
     {
         private readonly List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { m_Calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { m_Calls.Remove(call); }
         public void RemoveAllListeners() { m_Calls.Clear(); }
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> call in m_Calls.ToArray()) call(arg0); }
     }

@@ -12,11 +12,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         private ObscuredInt(int value) { m_Value = value; }
         public static implicit operator ObscuredInt(int value) { return new ObscuredInt(value); }
         public static implicit operator int(ObscuredInt value) { return value.m_Value; }
-        public static bool operator ==(ObscuredInt a, ObscuredInt b) { return a.m_Value == b.m_Value; }
-        public static bool operator !=(ObscuredInt a, ObscuredInt b) { return a.m_Value != b.m_Value; }
-        public override bool Equals(object obj) { return obj is ObscuredInt o && o.m_Value == m_Value; }
-        public override int GetHashCode() { return m_Value.GetHashCode(); }
-        public override string ToString() { return m_Value.ToString(); }
     }
 
     public struct ObscuredFloat
@@ -29,7 +24,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static bool operator !=(ObscuredFloat a, ObscuredFloat b) { return a.m_Value != b.m_Value; }
         public override bool Equals(object obj) { return obj is ObscuredFloat o && o.m_Value == m_Value; }
         public override int GetHashCode() { return m_Value.GetHashCode(); }
-        public override string ToString() { return m_Value.ToString(); }
     }
 
     public struct ObscuredBool
@@ -42,7 +36,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static bool operator !=(ObscuredBool a, ObscuredBool b) { return a.m_Value != b.m_Value; }
         public override bool Equals(object obj) { return obj is ObscuredBool o && o.m_Value == m_Value; }
         public override int GetHashCode() { return m_Value.GetHashCode(); }
-        public override string ToString() { return m_Value.ToString(); }
     }
 
     public static class ObscuredPrefs
@@ -53,8 +46,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static void SetFloat(string key, float value) { PlayerPrefs.SetFloat(key, value); }
         public static bool GetBool(string key, bool defaultValue = false) { return PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) != 0; }
         public static void SetBool(string key, bool value) { PlayerPrefs.SetInt(key, value ? 1 : 0); }
-        public static string GetString(string key, string defaultValue = "") { return PlayerPrefs.GetString(key, defaultValue); }
-        public static void SetString(string key, string value) { PlayerPrefs.SetString(key, value); }
 
         public static long GetLong(string key, long defaultValue = 0)
         {
@@ -63,8 +54,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         }
 
         public static void SetLong(string key, long value) { PlayerPrefs.SetString(key, value.ToString(CultureInfo.InvariantCulture)); }
-        public static bool HasKey(string key) { return PlayerPrefs.HasKey(key); }
-        public static void DeleteKey(string key) { PlayerPrefs.DeleteKey(key); }
         public static void DeleteAll() { PlayerPrefs.DeleteAll(); }
         public static void Save() { PlayerPrefs.Save(); }
     }

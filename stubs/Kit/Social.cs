@@ -1,7 +1,7 @@
 // Stand-in for Unity's Social API (UnityEngine.Social, UnityEngine.SocialPlatforms) and Google Play
-// Games' PlayGamesPlatform: a local sign-in and leaderboard service that the host and tests set up
-// through SocialStandIn and read back from it. Callbacks are called right away; sign-in, reports and
-// the leaderboard UI are logged.
+// Games' PlayGamesPlatform: a local sign-in (it always succeeds) and leaderboard service that the host
+// and tests set up through SocialStandIn and read back from it. Callbacks are called right away;
+// sign-in, reports and the leaderboard UI are logged.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,14 +10,10 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
 {
-    public enum UserState { Online, OnlineAndAway, OnlineAndBusy, Offline, Playing }
-
     public interface IUserProfile
     {
         string userName { get; }
         string id { get; }
-        bool isFriend { get; }
-        UserState state { get; }
         Texture2D image { get; }
     }
 
@@ -26,17 +22,13 @@ namespace UnityEngine.SocialPlatforms
         void Authenticate(Action<bool> callback);
         void LoadFriends(Action<bool> callback);
         IUserProfile[] friends { get; }
-        bool authenticated { get; }
     }
 
     public interface IScore
     {
-        string leaderboardID { get; }
         long value { get; }
-        DateTime date { get; }
         string formattedValue { get; }
         string userID { get; }
-        int rank { get; }
     }
 
     public interface ISocialPlatform
@@ -51,55 +43,47 @@ namespace UnityEngine.SocialPlatforms
 
     public class UserProfile : IUserProfile
     {
-        public UserProfile(string id, string userName, Texture2D image, bool isFriend = true)
+        public UserProfile(string id, string userName, Texture2D image)
         {
-            this.id = id; this.userName = userName; this.image = image; this.isFriend = isFriend;
+            this.id = id; this.userName = userName; this.image = image;
         }
         public string userName { get; set; }
         public string id { get; set; }
-        public bool isFriend { get; set; }
-        public UserState state { get; set; } = UserState.Online;
         public Texture2D image { get; set; }
     }
 
     public class LocalUser : UserProfile, ILocalUser
     {
-        public LocalUser() : base("local", "Player", new Texture2D(1, 1), false) { }
-        public bool authenticated { get; private set; }
+        public LocalUser() : base("local", "Player", new Texture2D(1, 1)) { }
         public IUserProfile[] friends { get; private set; } = new IUserProfile[0];
 
         public void Authenticate(Action<bool> callback)
         {
-            authenticated = SocialStandIn.SignInSucceeds;
-            Debug.Log("Social: sign-in " + (authenticated ? "as " + userName : "failed"));
-            if (callback != null) callback(authenticated);
+            Debug.Log("Social: sign-in as " + userName);
+            callback(true);
         }
 
         public void LoadFriends(Action<bool> callback)
         {
-            if (authenticated) friends = SocialStandIn.Friends.ToArray<IUserProfile>();
-            if (callback != null) callback(authenticated);
+            friends = SocialStandIn.Friends.ToArray<IUserProfile>();
+            callback(true);
         }
     }
 
     public class Score : IScore
     {
-        public Score(string leaderboardID, string userID, long value)
+        public Score(string userID, long value)
         {
-            this.leaderboardID = leaderboardID; this.userID = userID; this.value = value; date = DateTime.Now;
+            this.userID = userID; this.value = value;
         }
-        public string leaderboardID { get; set; }
         public long value { get; set; }
-        public DateTime date { get; set; }
         public string formattedValue { get { return value.ToString(); } }
         public string userID { get; set; }
-        public int rank { get; set; }
     }
 
     // What the host and tests set, and what the game asked for.
     public static class SocialStandIn
     {
-        public static bool SignInSucceeds = true;
         public static LocalUser LocalUser = new LocalUser();
         public static readonly List<UserProfile> Friends = new List<UserProfile>();
         // Leaderboard id -> scores on it (friends' as the host sets them, the local user's as reported).
@@ -113,7 +97,7 @@ namespace UnityEngine.SocialPlatforms
         {
             List<Score> board = Board(leaderboardId);
             board.RemoveAll(s => s.userID == userId);
-            board.Add(new Score(leaderboardId, userId, value));
+            board.Add(new Score(userId, value));
         }
 
         public static List<Score> Board(string leaderboardId)
@@ -125,7 +109,6 @@ namespace UnityEngine.SocialPlatforms
 
         public static void Reset()
         {
-            SignInSucceeds = true;
             LocalUser = new LocalUser();
             Friends.Clear(); Leaderboards.Clear(); ReportedScores.Clear(); ReportedProgress.Clear();
             LeaderboardUIShown = AchievementsUIShown = 0;
@@ -164,33 +147,24 @@ namespace GooglePlayGames
 
         public void ReportScore(long score, string board, Action<bool> callback)
         {
-            bool ok = localUser.authenticated;
-            if (ok)
-            {
-                SocialStandIn.ReportedScores.Add((board, score));
-                Debug.Log("Social: score " + score + " reported to " + board);
-                Score best = SocialStandIn.Board(board).Find(s => s.userID == localUser.id);
-                if (best == null || best.value < score) SocialStandIn.SetScore(board, localUser.id, score);
-            }
-            if (callback != null) callback(ok);
+            SocialStandIn.ReportedScores.Add((board, score));
+            Debug.Log("Social: score " + score + " reported to " + board);
+            Score best = SocialStandIn.Board(board).Find(s => s.userID == localUser.id);
+            if (best == null || best.value < score) SocialStandIn.SetScore(board, localUser.id, score);
+            callback(true);
         }
 
         public void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
-            bool ok = localUser.authenticated;
-            if (ok) SocialStandIn.ReportedProgress.Add((achievementID, progress));
-            if (ok) Debug.Log("Social: achievement " + achievementID + " at " + progress + "%");
-            if (callback != null) callback(ok);
+            SocialStandIn.ReportedProgress.Add((achievementID, progress));
+            Debug.Log("Social: achievement " + achievementID + " at " + progress + "%");
+            callback(true);
         }
 
-        // The board's scores, best first, ranked from 1.
+        // The board's scores, best first.
         public void LoadScores(string leaderboardID, Action<IScore[]> callback)
         {
-            Score[] scores = localUser.authenticated
-                ? SocialStandIn.Board(leaderboardID).OrderByDescending(s => s.value).ToArray()
-                : new Score[0];
-            for (int i = 0; i < scores.Length; i++) scores[i].rank = i + 1;
-            if (callback != null) callback(scores);
+            callback(SocialStandIn.Board(leaderboardID).OrderByDescending(s => s.value).ToArray());
         }
 
         public void ShowAchievementsUI()

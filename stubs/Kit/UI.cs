@@ -1,5 +1,6 @@
-// Stand-in for Unity's UnityEngine.UI: Graphic (color, CrossFadeAlpha tweened in Update), Text,
-// Image, Selectable, Button, Toggle, Scrollbar. No layout or drawing: the host reads the values.
+// Stand-in for Unity's UnityEngine.UI: Graphic (color; CrossFadeAlpha is accepted, but nothing
+// reads a fade, so none is kept), Text, Image, Selectable, Button, Toggle, Scrollbar. No layout or
+// drawing: the host reads the values.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -11,49 +12,15 @@ namespace UnityEngine.UI
         private Color m_Color = Color.white;
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
 
-        // The CrossFadeAlpha multiplier (Unity keeps it on the CanvasRenderer, apart from color);
-        // what shows is color.a * alpha.
-        public float alpha { get; private set; } = 1f;
-        public float visibleAlpha { get { return color.a * alpha; } }
-
-        private float m_FadeFrom, m_FadeTo, m_FadeTime, m_FadeElapsed;
-        private bool m_Fading, m_FadeUnscaled;
-
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
-        {
-            // Like Unity's tween runner: no time or an inactive object jumps to the end.
-            if (duration <= 0f || !gameObject.activeInHierarchy)
-            {
-                m_Fading = false;
-                this.alpha = alpha;
-                return;
-            }
-            m_FadeFrom = this.alpha;
-            m_FadeTo = alpha;
-            m_FadeTime = duration;
-            m_FadeElapsed = 0f;
-            m_FadeUnscaled = ignoreTimeScale;
-            m_Fading = true;
-        }
-
-        protected void Update()
-        {
-            if (!m_Fading) return;
-            m_FadeElapsed += m_FadeUnscaled ? Time.unscaledDeltaTime : Time.deltaTime;
-            float t = Mathf.Clamp01(m_FadeElapsed / m_FadeTime);
-            alpha = m_FadeFrom + (m_FadeTo - m_FadeFrom) * t;
-            if (t >= 1f) m_Fading = false;
-        }
+        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { }
     }
 
-    public class MaskableGraphic : Graphic { }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public virtual string text { get; set; } = "";
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public Sprite sprite { get; set; }
     }
@@ -67,12 +34,9 @@ namespace UnityEngine.UI
 
     public class Button : Selectable, IPointerClickHandler
     {
-        [Serializable]
-        public class ButtonClickedEvent : UnityEvent { }
-
         // Instantiate gives a clone its own event: runtime listeners are not copied, as in Unity.
         [field: NonSerialized]
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        public UnityEvent onClick { get; set; } = new UnityEvent();
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
@@ -82,11 +46,8 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable, IPointerClickHandler
     {
-        [Serializable]
-        public class ToggleEvent : UnityEvent<bool> { }
-
         [NonSerialized]
-        public ToggleEvent onValueChanged = new ToggleEvent();
+        public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
 
         private bool m_IsOn;
         public bool isOn
@@ -102,29 +63,13 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (IsClickable()) isOn = !isOn;
+            isOn = !isOn;
         }
     }
 
     public class Scrollbar : Selectable
     {
-        [Serializable]
-        public class ScrollEvent : UnityEvent<float> { }
-
         [field: NonSerialized]
-        public ScrollEvent onValueChanged { get; set; } = new ScrollEvent();
-
-        private float m_Value;
-        public float value
-        {
-            get { return m_Value; }
-            set
-            {
-                float v = Mathf.Clamp01(value);
-                if (m_Value == v) return;
-                m_Value = v;
-                onValueChanged.Invoke(v);
-            }
-        }
+        public UnityEvent<float> onValueChanged { get; set; } = new UnityEvent<float>();
     }
 }

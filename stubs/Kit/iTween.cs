@@ -5,20 +5,18 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 public class iTween : MonoBehaviour
 {
     public enum EaseType
     {
-        easeInQuad, easeOutQuad, easeInOutQuad,
-        easeInCubic, easeOutCubic, easeInOutCubic,
-        easeInQuart, easeOutQuart, easeInOutQuart,
-        easeInExpo, easeOutExpo, easeInOutExpo,
-        linear, spring,
+        easeOutQuad, easeInOutQuad,
+        easeInCubic,
+        easeOutQuart,
+        easeOutExpo, easeInOutExpo,
+        linear,
         easeOutBounce,
-        easeInBack, easeOutBack, easeInOutBack,
-        punch
+        easeInBack, easeOutBack
     }
 
     public static Hashtable Hash(params object[] args)
@@ -35,16 +33,11 @@ public class iTween : MonoBehaviour
     public static void RotateBy(GameObject target, Hashtable args) { Launch(target, args, "rotate", "by"); }
     public static void FadeTo(GameObject target, Hashtable args) { Launch(target, args, "fade", "to"); }
 
-    public static void Stop(GameObject target)
-    {
-        foreach (iTween t in target.GetComponents<iTween>()) t.Finish(false);
-    }
-
     private string m_Type, m_Method;
     private Hashtable m_Args;
     private float m_Time, m_Delay, m_Elapsed;
     private EaseType m_Ease;
-    private bool m_Unscaled, m_Local, m_Started, m_Done;
+    private bool m_Unscaled, m_Started, m_Done;
     private Vector3 m_From, m_To;
     private Vector3[] m_Path;
     private List<Action<float>> m_Faders;
@@ -58,11 +51,7 @@ public class iTween : MonoBehaviour
         t.m_Time = t.Float("time", 1f);
         t.m_Delay = t.Float("delay", 0f);
         t.m_Unscaled = t.m_Args["ignoretimescale"] is bool b && b;
-        t.m_Local = t.m_Args["islocal"] is bool l && l;
-        object ease = t.m_Args["easetype"];
-        t.m_Ease = ease is EaseType e ? e
-            : ease is string s ? (EaseType)Enum.Parse(typeof(EaseType), s, true)
-            : EaseType.easeOutExpo; // iTween's default
+        t.m_Ease = t.m_Args["easetype"] is EaseType e ? e : EaseType.easeOutExpo; // iTween's default
     }
 
     private float Float(string key, float def)
@@ -75,12 +64,6 @@ public class iTween : MonoBehaviour
     private Vector3 Axes(Vector3 v)
     {
         return new Vector3(Float("x", v.x), Float("y", v.y), Float("z", v.z));
-    }
-
-    private Vector3 Pos
-    {
-        get { return m_Local ? transform.localPosition : transform.position; }
-        set { if (m_Local) transform.localPosition = value; else transform.position = value; }
     }
 
     private void Update()
@@ -104,32 +87,23 @@ public class iTween : MonoBehaviour
 
         if (m_Type == "move")
         {
-            Vector3 cur = Pos;
             if (m_Method == "to")
             {
-                if (m_Args["path"] is Vector3[] path)
-                {
-                    List<Vector3> pts = new List<Vector3>(path);
-                    if (pts.Count == 0 || pts[0] != cur) pts.Insert(0, cur);
-                    m_Path = pts.ToArray();
-                    m_To = m_Path[m_Path.Length - 1];
-                }
-                else m_To = m_Args["position"] is Vector3 p ? p : Axes(cur);
-                m_From = cur;
+                // Along a path that starts where the target is.
+                m_Path = (Vector3[])m_Args["path"];
             }
             else if (m_Method == "by")
             {
                 // Relative move in world space (iTween moves along the object's own axes; the
                 // game's targets are not rotated).
-                m_Local = false;
                 m_From = transform.position;
-                m_To = m_From + (m_Args["amount"] is Vector3 a ? a : Axes(Vector3.zero));
+                m_To = m_From + Axes(Vector3.zero);
             }
             else
             {
-                m_To = cur;
-                m_From = m_Args["position"] is Vector3 p ? p : Axes(cur);
-                Pos = m_From;
+                m_To = transform.position;
+                m_From = (Vector3)m_Args["position"];
+                transform.position = m_From;
             }
         }
         else if (m_Type == "scale")
@@ -141,7 +115,7 @@ public class iTween : MonoBehaviour
         {
             // Amounts are full turns: 1 = 360 degrees.
             m_From = transform.localEulerAngles;
-            m_To = m_From + (m_Args["amount"] is Vector3 a ? a : Axes(Vector3.zero)) * 360f;
+            m_To = m_From + Axes(Vector3.zero) * 360f;
         }
         else
         {
@@ -156,11 +130,6 @@ public class iTween : MonoBehaviour
             {
                 TextMesh tm = r; float a0 = tm.color.a;
                 m_Faders.Add(t => tm.color = WithAlpha(tm.color, a0 + (to - a0) * t));
-            }
-            foreach (Graphic r in GetComponentsInChildren<Graphic>(true))
-            {
-                Graphic g = r; float a0 = g.color.a;
-                m_Faders.Add(t => g.color = WithAlpha(g.color, a0 + (to - a0) * t));
             }
         }
     }
@@ -181,7 +150,7 @@ public class iTween : MonoBehaviour
         }
         else v = m_From + (m_To - m_From) * t;
 
-        if (m_Type == "move") Pos = v;
+        if (m_Type == "move") transform.position = v;
         else if (m_Type == "scale") transform.localScale = v;
         else transform.localEulerAngles = v;
     }
@@ -190,17 +159,15 @@ public class iTween : MonoBehaviour
     {
         if (m_Done) return;
         m_Done = true;
-        GameObject self = gameObject;
         if (complete)
         {
-            Apply(m_Ease == EaseType.punch ? 0f : 1f);
+            Apply(1f);
         }
         Destroy(this);
         string name = m_Args["oncomplete"] as string;
         if (!complete || string.IsNullOrEmpty(name)) return;
         GameObject target = m_Args["oncompletetarget"] as GameObject;
-        if (target == null) target = self;
-        if (target != null) target.SendMessage(name, m_Args["oncompleteparams"], SendMessageOptions.DontRequireReceiver);
+        if (target != null) target.SendMessage(name, null, SendMessageOptions.DontRequireReceiver);
     }
 
     // The standard easing curves on a 0..1 progress.
@@ -209,39 +176,19 @@ public class iTween : MonoBehaviour
         const float s = 1.70158f;
         switch (e)
         {
-            case EaseType.easeInQuad: return t * t;
             case EaseType.easeOutQuad: return -t * (t - 2f);
             case EaseType.easeInOutQuad: return t < 0.5f ? 2f * t * t : -2f * t * t + 4f * t - 1f;
             case EaseType.easeInCubic: return t * t * t;
-            case EaseType.easeOutCubic: t -= 1f; return t * t * t + 1f;
-            case EaseType.easeInOutCubic: return t < 0.5f ? 4f * t * t * t : 1f + 4f * (t - 1f) * (t - 1f) * (t - 1f);
-            case EaseType.easeInQuart: return t * t * t * t;
             case EaseType.easeOutQuart: t -= 1f; return 1f - t * t * t * t;
-            case EaseType.easeInOutQuart: return t < 0.5f ? 8f * t * t * t * t : 1f - 8f * (t - 1f) * (t - 1f) * (t - 1f) * (t - 1f);
-            case EaseType.easeInExpo: return Mathf.Pow(2f, 10f * (t - 1f));
             case EaseType.easeOutExpo: return 1f - Mathf.Pow(2f, -10f * t);
             case EaseType.easeInOutExpo: return t < 0.5f ? 0.5f * Mathf.Pow(2f, 10f * (2f * t - 1f)) : 0.5f * (2f - Mathf.Pow(2f, -10f * (2f * t - 1f)));
             case EaseType.easeInBack: return t * t * ((s + 1f) * t - s);
             case EaseType.easeOutBack: t -= 1f; return t * t * ((s + 1f) * t + s) + 1f;
-            case EaseType.easeInOutBack:
-            {
-                const float s2 = s * 1.525f;
-                t *= 2f;
-                if (t < 1f) return 0.5f * t * t * ((s2 + 1f) * t - s2);
-                t -= 2f;
-                return 0.5f * (t * t * ((s2 + 1f) * t + s2) + 2f);
-            }
             case EaseType.easeOutBounce:
                 if (t < 1f / 2.75f) return 7.5625f * t * t;
                 if (t < 2f / 2.75f) { t -= 1.5f / 2.75f; return 7.5625f * t * t + 0.75f; }
                 if (t < 2.5f / 2.75f) { t -= 2.25f / 2.75f; return 7.5625f * t * t + 0.9375f; }
                 t -= 2.625f / 2.75f; return 7.5625f * t * t + 0.984375f;
-            case EaseType.spring:
-                return (Mathf.Sin(t * Mathf.PI * (0.2f + 2.5f * t * t * t)) * Mathf.Pow(1f - t, 2.2f) + t) * (1f + 1.2f * (1f - t));
-            case EaseType.punch:
-                // Swings around the start and settles back on it.
-                if (t <= 0f || t >= 1f) return 0f;
-                return Mathf.Pow(2f, -10f * t) * Mathf.Sin(t * 2f * Mathf.PI / 0.3f);
             default: return t;
         }
     }
