@@ -1,4 +1,5 @@
 // The gold store, the free gift, the characters and the photo, as a player meets them.
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
@@ -41,8 +42,12 @@ public class StoreAndGiftTests
 	{
 		Play.Start();
 		Play.Do("click GoldBar", "wait 1");
-		AndroidJava.PaymentAnswer = "Success";
-		Play.Do("click BtnBuyGold2", "wait 0.1");
+		Play.Do("click BtnBuyGold2");
+		// The paid answer, as the Android side gives it: the result goes to the callback object the
+		// request named.
+		object[] request = AndroidJava.Calls.Last(c => c.Method == "requestPayment").Args;
+		GameObject.Find((string)request[1]).SendMessage("OnPaymentResult", request[0] + ",Success");
+		Play.Do("wait 0.1");
 		Assert.Equal(1000f, Play.Gold);
 		Assert.True(LocalDataManager.Instance.IsPurchased);
 		Assert.Equal("1000", GameObject.Find("GoldStoreUI").GetComponentInChildren<GoldBar>().textGold.text);

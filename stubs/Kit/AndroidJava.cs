@@ -1,8 +1,7 @@
 // Stand-in for Unity's Android bridge (UnityEngine.AndroidJavaObject / AndroidJavaClass): there is
 // no Java side; every object made and call asked for is recorded in AndroidJava.Calls and logged. The one
 // proxy that answers is the payment one: "requestPayment"(sku, callbackObjectName) sends
-// OnPaymentResult("<sku>,<answer>") to that GameObject, and the answer is always unpaid
-// ("Failed") unless a test set AndroidJava.PaymentAnswer for the next request.
+// OnPaymentResult("<sku>,Failed") to that GameObject: every request is answered unpaid.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -18,9 +17,6 @@ namespace UnityEngine
     public static class AndroidJava
     {
         public static readonly List<AndroidJavaCall> Calls = new List<AndroidJavaCall>();
-
-        // Only tests may set this; it is used for the next payment answer and then falls back to "Failed".
-        public static string PaymentAnswer = "Failed";
 
         internal static void Record(string className, string method, object[] args)
         {
@@ -56,16 +52,8 @@ namespace UnityEngine
 
         private static void AnswerPayment(string sku, string callbackObjectName)
         {
-            string answer = AndroidJava.PaymentAnswer;
-            AndroidJava.PaymentAnswer = "Failed";
-            GameObject target = GameObject.Find(callbackObjectName);
-            if (target == null)
-            {
-                Debug.Log("AndroidJava: no callback object \"" + callbackObjectName + "\", payment answer dropped");
-                return;
-            }
-            Debug.Log("Android: payment " + sku + " answered " + answer);
-            target.SendMessage("OnPaymentResult", sku + "," + answer);
+            Debug.Log("Android: payment " + sku + " answered Failed");
+            GameObject.Find(callbackObjectName).SendMessage("OnPaymentResult", sku + ",Failed");
         }
     }
 
