@@ -81,7 +81,7 @@ public class DeathTests
 	}
 
 	[Fact]
-	public void AWatchedVideoRevivesThePlayerOnItsFloaterAndTheRunGoesOn()
+	public void AWatchedVideoRevivesThePlayerOnItsFloaterOnceARun()
 	{
 		StartGuidedRun();
 		Play.TapAtAngle(328f, 334f);
@@ -99,6 +99,27 @@ public class DeathTests
 		Assert.True(Play.Active("InGameUI"));
 		Play.TapAtAngle(328f, 334f);
 		Assert.Equal(3, Play.Landed().GetComponent<Box>().index);
+
+		// the next death goes straight to the game-over screen
+		JumpIntoTheWater();
+		bool offered = false;
+		Assert.True(Play.RunUntil(() => (offered |= Play.Active("ReviveUI")) || Play.Active("GameOverUI"), 6f));
+		Assert.False(offered);
+	}
+
+	[Fact]
+	public void ASkippedOrFailedVideoEndsTheRunInsteadOfReviving()
+	{
+		foreach (ShowResult result in new[] { ShowResult.Skipped, ShowResult.Failed }) {
+			StartGuidedRun();
+			AdStandIn.Result = result;
+			JumpIntoTheWater();
+			Assert.True(Play.RunUntil(() => Play.Active("ReviveUI"), 3f));
+			Play.Do("click BtnPlay");
+			Assert.True(Play.RunUntil(() => Play.Active("GameOverUI"), 3f));
+			Assert.Equal(1, AdStandIn.VideosShown);
+			Assert.Null(Play.Player.Floater);
+		}
 	}
 
 	[Fact]
@@ -136,6 +157,10 @@ public class DeathTests
 		Assert.Equal(1, SocialStandIn.LeaderboardUIShown);
 		Assert.Contains(AndroidJava.Calls, c => c.Method == "wxShareAppContent");
 		Assert.Contains(AndroidJava.Calls, c => c.Method == "share" && ((string)c.Args[1]).EndsWith(".png"));
+		AdStandIn.Result = ShowResult.Skipped;
+		Play.Do("click video", "wait 0.1");
+		Assert.Equal(0f, Play.Gold);
+		AdStandIn.Result = ShowResult.Finished;
 		Play.Do("click video", "wait 0.1");
 		Assert.Equal(AppConfig.WatchADGold, Play.Gold);
 		Assert.Equal("20", GameObject.Find("GameOverUI").GetComponentInChildren<GoldBar>().textGold.text);
@@ -159,20 +184,6 @@ public class DeathTests
 		Assert.True(Play.RunUntil(() => Play.Player.Floater != null, 3f));
 		Assert.Equal(1, Play.Player.Floater.GetComponent<Box>().index);
 		Assert.Equal(0f, Play.Score);
-	}
-
-	[Fact]
-	public void TheFreeGiftButtonCountsDownOnceTheGiftIsTaken()
-	{
-		GameOver(3);
-		Play.Do("click gift", "wait 0.1");
-		Assert.True(Play.Active("FreeGiftUI"));
-		Play.Do("wait 3");
-		Assert.True(Play.Active("GameOverUI"));
-		Play.Do("wait 1.2");
-		Assert.Matches("^00:0(5:00|4:5[0-9])$", GameObject.Find("GameOverUI").transform.Find("gift/h").GetComponent<Text>().text);
-		Play.Do("click gift", "wait 0.1");
-		Assert.False(Play.Active("FreeGiftUI"));
 	}
 
 	[Fact]

@@ -42,11 +42,13 @@ public static class Play
 		Engine.Run(0.1f);
 	}
 
+	// Runs the host's commands; a click that finds no active button fails the test.
 	public static string Do(params string[] commands)
 	{
 		string output = null;
 		foreach (string command in commands) {
 			output = Program.Command(command);
+			Assert.False(output != null && output.StartsWith("no active button"), output);
 		}
 		return output;
 	}

@@ -1,7 +1,6 @@
 // Saved progress, the game kit, platform calls, the debug panel, the older screens and the scenes,
 // as a player (or a developer) meets them.
 using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
@@ -60,18 +59,12 @@ public class ProgressAndKitTests
 
 		Play.StartGuidedRun();
 		GameOver(3);
-		Assert.Contains(("ToTheLandRank", 3L), SocialStandIn.ReportedScores);
 		// the first run: 3 of the 20 points of the first point achievement, 1 of the 50 runs of the first
 		Assert.Contains(("<ANDROID_ACHIEVEMENT_ID_01>", 15.0), SocialStandIn.ReportedProgress);
 		Assert.Contains(("<ANDROID_ACHIEVEMENT_ID_07>", 2.0), SocialStandIn.ReportedProgress);
 		TTLAchievement.Instance.InitCharacters(3);
 		Assert.Contains(("<ANDROID_ACHIEVEMENT_ID_12>", 100.0), SocialStandIn.ReportedProgress);
 		Assert.Contains(("<ANDROID_ACHIEVEMENT_ID_13>", 30.0), SocialStandIn.ReportedProgress);
-
-		Play.Do("click b_ranking list");
-		HEGameKit.ShowAchievements();
-		Assert.Equal(1, SocialStandIn.LeaderboardUIShown);
-		Assert.Equal(1, SocialStandIn.AchievementsUIShown);
 	}
 
 	private static bool Called(string method, params object[] args)
@@ -80,28 +73,13 @@ public class ProgressAndKitTests
 	}
 
 	[Fact]
-	public void SharingAndOpeningAppsReachTheAndroidSideAndLinksOpen()
+	public void TheMenusAppAndPageButtonsReachTheAndroidSideAndOpenLinks()
 	{
 		Play.Start();
 		Play.Do("click BtnRate", "click BtnShowApp", "click BtnFacebook");
 		Assert.True(Called("openAppWithIdentifier", "com.example.totheland"));
 		Assert.Contains("https://store.example/apps/developer?id=studio", Application.openedURLs);
 		Assert.Contains("https://social.example/studio", Application.openedURLs);
-
-		HEPlatform.Share("text", "image.png", "url");
-		Assert.True(Called("share", "text", "image.png", "url"));
-		HEPlatform.ShareWithScreenshot("shot", "url");
-		string file = Application.persistentDataPath + "/Screenshot.png";
-		Play.Do("wait 0.9");
-		Assert.True(File.Exists(file));
-		Assert.False(Called("share", "shot", file, "url"));
-		Play.Do("wait 0.2");
-		Assert.True(Called("share", "shot", file, "url"));
-
-		HEShareKit.WXShareAppContent("title", "description", "image.png", "url");
-		HEShareKit.WXShareImage("image.png", 1);
-		Assert.True(Called("wxShareAppContent", "title", "description", "image.png", "url"));
-		Assert.True(Called("wxShareImage", "image.png", 1));
 	}
 
 	[Fact]

@@ -114,23 +114,31 @@ public class StartAndPlayTests
 		Assert.Equal(1f, Play.Gold);
 	}
 
-	// A landing is full when the whole player stands on the floater, part when it overhangs (pulled
-	// back in when far out), border when the foot is off.
+	// From the first floater of the same level, by the angle of the jump: a landing with the whole
+	// player on the next floater (full) scores one more than one that overhangs its far edge (part);
+	// one with the foot past that edge (border) slides off into the water.
 	[Fact]
-	public void ALandingIsFullPartOrBorderByWhereTheFootIs()
+	public void AFullLandingScoresOneMoreThanAPartOne_AndABorderLandingSlidesOff()
 	{
 		Play.Start();
-		Transform floater = new GameObject("Top").transform;
-		floater.position = new Vector3(10, 0.2f, 0);
-		Vector2 player = new Vector2(0.5f, 0.55f);
-		Vector2 size = new Vector2(1.2f, 0.4f);
-		CollideCheck.CheckResult full = CollideCheck.CheckStayOnFloater(null, player, new Vector3(10.3f, 0.2f, 0), floater, size, Vector3.zero, 2f, 1f);
-		CollideCheck.CheckResult part = CollideCheck.CheckStayOnFloater(null, player, new Vector3(10.5f, 0.2f, 0), floater, size, Vector3.zero, 2f, 1f);
-		CollideCheck.CheckResult border = CollideCheck.CheckStayOnFloater(null, player, new Vector3(9.3f, 0.2f, 0), floater, size, Vector3.zero, 2f, 1f);
-		Assert.Equal(CollideCheck.StayType.Full, full.result);
-		Assert.Equal(CollideCheck.StayType.Part, part.result);
-		Assert.True(part.edgeRate > 1f);
-		Assert.Equal(-0.15f, part.adjustment, 3);
-		Assert.Equal(CollideCheck.StayType.Border, border.result);
+		Play.StartGuidedRun();
+		Play.TapAtAngle(331f, 336f);
+		Play.Landed();
+		Assert.Equal(2f, Play.Score);
+
+		Play.Start();
+		Play.StartGuidedRun();
+		Play.TapAtAngle(326f, 329f);
+		Play.Landed();
+		Assert.Equal(1f, Play.Score);
+
+		Play.Start();
+		Play.StartGuidedRun();
+		GameObject next = (GameObject)GameController.Instance.platform.createdFloaters[1];
+		Play.TapAtAngle(321.5f, 324.5f);
+		Assert.True(Play.RunUntil(() => Play.PlayerObject.GetComponent<Adsorb>().targetTransform.IsChildOf(next.transform), 3f));
+		Assert.True(Play.RunUntil(() => Play.Active("ReviveUI"), 3f));
+		Assert.NotSame(next, Play.Player.Floater);
+		Assert.Equal(0f, Play.Score);
 	}
 }

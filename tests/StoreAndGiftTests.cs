@@ -54,21 +54,33 @@ public class StoreAndGiftTests
 	}
 
 	[Fact]
-	public void TheFreeGiftOpensAddsGoldOnceSetsTheNextGiftAndReturns()
+	public void TheFreeGiftAddsGoldOnceTappedOrNot_AndTheButtonCountsDownToTheNext()
 	{
 		GameOver();
 		Play.Do("click gift", "wait 0.5");
 		Assert.True(Play.Active("FreeGiftUI"));
 		Assert.Equal(0f, Play.Gold);
+		// a tap while the box opens fast-forwards it
 		Play.Do("tap", "wait 0.5");
 		float gold = Play.Gold;
 		Assert.InRange(gold, 10f, 49f);
-		Assert.Equal("+" + gold, GameObject.Find("TextAddGold").GetComponent<Text>().text);
+		Text added = GameObject.Find("TextAddGold").GetComponent<Text>();
+		Assert.Equal("+" + gold, added.text);
 		Play.Do("wait 2");
 		Assert.Equal(gold, Play.Gold);
 		Assert.False(Play.Active("FreeGiftUI"));
 		Assert.True(Play.Active("GameOverUI"));
 		Assert.InRange(LocalDataManager.Instance.GetFreeGiftTime(), 299L, 300L);
+		Play.Do("wait 1.2");
+		Assert.Matches("^00:0(5:00|4:5[0-9])$", GameObject.Find("GameOverUI").transform.Find("gift/h").GetComponent<Text>().text);
+		Play.Do("click gift", "wait 0.1");
+		Assert.False(Play.Active("FreeGiftUI"));
+
+		// the next gift, due at once here, opened without a tap
+		LocalDataManager.Instance.SetFreeGiftTime(0);
+		Play.Do("wait 0.1", "click gift", "wait 3");
+		Assert.True(Play.Active("GameOverUI"));
+		Assert.Equal(gold + float.Parse(added.text.Substring(1)), Play.Gold);
 	}
 
 	[Fact]
@@ -114,9 +126,10 @@ public class StoreAndGiftTests
 	public void ThePhotoShowsTheScreenshotSharesItAndClosesToTheGameOverScreen()
 	{
 		GameOver();
-		Play.Do("click Screenshot", "click BtnCommonShare");
+		Play.Do("click Screenshot");
 		Assert.True(Play.Active("LayerPhoto"));
-		Assert.DoesNotContain(AndroidJava.Calls, c => c.Method == "share");
+		// no share button until the photo has come in
+		Assert.False(Play.Active("BtnCommonShare"));
 		Play.Do("wait 1.5");
 		string file = UnitySingleton<PhotoManager>.Instance.currentScreenshotFile;
 		Assert.True(System.IO.File.Exists(file));

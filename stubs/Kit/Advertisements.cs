@@ -1,5 +1,5 @@
 // Stand-in for Unity Ads (UnityEngine.Advertisements): no ad is shown; AdStandIn says whether one
-// is ready, and a shown one is finished. The result comes back through a hidden "(AdStandIn)"
+// is ready and how a shown one ends (finished, unless a test says otherwise). The result comes back through a hidden "(AdStandIn)"
 // GameObject on the next frame.
 using System;
 using System.Collections.Generic;
@@ -29,6 +29,7 @@ namespace UnityEngine.Advertisements
     public static class AdStandIn
     {
         public static bool VideoReady = true;
+        public static ShowResult Result = ShowResult.Finished;
         // Ads shown: placement "rewardedVideo" counts as a video, any other placement as an interstitial.
         public static int VideosShown, InterstitialsShown;
 
@@ -48,6 +49,7 @@ namespace UnityEngine.Advertisements
         public static void Reset()
         {
             VideoReady = true;
+            Result = ShowResult.Finished;
             VideosShown = InterstitialsShown = 0;
         }
     }
@@ -63,7 +65,7 @@ namespace UnityEngine.Advertisements
             {
                 if (ad.frame == Time.frameCount) continue;
                 playing.Remove(ad);
-                if (ad.callback != null) ad.callback(ShowResult.Finished);
+                if (ad.callback != null) ad.callback(AdStandIn.Result);
             }
         }
     }

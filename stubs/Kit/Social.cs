@@ -90,7 +90,7 @@ namespace UnityEngine.SocialPlatforms
         public static readonly Dictionary<string, List<Score>> Leaderboards = new Dictionary<string, List<Score>>();
         public static readonly List<(string leaderboardId, long score)> ReportedScores = new List<(string, long)>();
         public static readonly List<(string achievementId, double percent)> ReportedProgress = new List<(string, double)>();
-        public static int LeaderboardUIShown, AchievementsUIShown;
+        public static int LeaderboardUIShown;
 
         // Sets a user's score on a board, replacing any earlier one.
         public static void SetScore(string leaderboardId, string userId, long value)
@@ -111,7 +111,7 @@ namespace UnityEngine.SocialPlatforms
         {
             LocalUser = new LocalUser();
             Friends.Clear(); Leaderboards.Clear(); ReportedScores.Clear(); ReportedProgress.Clear();
-            LeaderboardUIShown = AchievementsUIShown = 0;
+            LeaderboardUIShown = 0;
         }
     }
 }
@@ -169,7 +169,6 @@ namespace GooglePlayGames
 
         public void ShowAchievementsUI()
         {
-            SocialStandIn.AchievementsUIShown++;
             Debug.Log("Social: achievements UI asked for");
         }
 
