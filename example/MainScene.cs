@@ -9,8 +9,6 @@ using static SceneKit;
 
 public static class MainScene
 {
-	public const float FloaterGap = 3f;
-
 	public static void Build()
 	{
 		Transform prefabs = Make("Prefabs", null, active: false).transform;

@@ -39,8 +39,5 @@ public class Box : MonoBehaviour
 		get {
 			return m_Type;
 		}
-		set {
-			m_Type = value;
-		}
 	}
 }

@@ -140,9 +140,6 @@ public class Platform : MonoBehaviour
 		get {
 			return m_GeneratePos;
 		}
-		set {
-			m_GeneratePos = value;
-		}
 	}
 
 	public int startIndex {
