@@ -1,45 +1,30 @@
 // Stand-in for Unity's Animator (UnityEngine) with a plain state machine. The controller is scene data the host
 // builds (RuntimeAnimatorController: states with a length, loop flag, exit-time next state, behaviours and
-// animation events, an optional pose function for the clip's curves; transitions on triggers or parameter
-// conditions). States advance in time, pose their object, send their animation events (SendMessage) and call their
-// StateMachineBehaviours.
+// animation events, an optional pose function for the clip's curves; transitions on triggers). States advance in
+// time, pose their object, send their animation events (SendMessage) and call their StateMachineBehaviours.
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text;
 
 namespace UnityEngine
 {
-	public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
-	public enum AnimatorConditionMode { If = 1, IfNot = 2, Greater = 3, Less = 4, Equals = 6, NotEqual = 7 }
-
 	public class RuntimeAnimatorController : Object
 	{
-		public string defaultState;                                  // null: the first state added
+		public string defaultState;
 		public readonly List<AnimatorState> states = new List<AnimatorState>();
 		public readonly List<AnimatorTransition> transitions = new List<AnimatorTransition>();
-		public readonly Dictionary<string, float> parameters = new Dictionary<string, float>(); // defaults (bool: 0/1)
 
 		public AnimatorState AddState(string name, float length = 1f, bool loop = false, string next = null)
 		{
 			var s = new AnimatorState { name = name, length = length, loop = loop, next = next };
 			states.Add(s);
-			if (defaultState == null) defaultState = name;
 			return s;
 		}
 
-		// from == null: from any state. With a trigger: taken when the trigger is set (and consumes it).
+		// from == null: from any state. Taken when the trigger is set (and consumes it).
 		public AnimatorTransition AddTransition(string from, string to, string trigger)
 		{
 			var t = new AnimatorTransition { from = from, to = to, trigger = trigger };
-			transitions.Add(t);
-			return t;
-		}
-
-		// On a parameter condition (int/float/bool; If/IfNot test a bool).
-		public AnimatorTransition AddTransition(string from, string to, string parameter, AnimatorConditionMode mode, float threshold = 0f)
-		{
-			var t = new AnimatorTransition { from = from, to = to, parameter = parameter, mode = mode, threshold = threshold };
 			transitions.Add(t);
 			return t;
 		}
@@ -56,20 +41,11 @@ namespace UnityEngine
 		public readonly List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>(); // prototypes
 		public readonly List<AnimationEvent> events = new List<AnimationEvent>();
 		public Action<GameObject, float> pose;                       // the clip's curves: poses the object at a normalized time
-
-		public AnimatorState AddBehaviour(StateMachineBehaviour prototype) { behaviours.Add(prototype); return this; }
-		public AnimatorState AddEvent(float normalizedTime, string functionName, object parameter = null)
-		{
-			events.Add(new AnimationEvent { time = normalizedTime, functionName = functionName, parameter = parameter });
-			return this;
-		}
 	}
 
 	public class AnimatorTransition
 	{
-		public string from, to, trigger, parameter;
-		public AnimatorConditionMode mode;
-		public float threshold;
+		public string from, to, trigger;
 	}
 
 	// An animation event: at the state's normalized time (0..1), SendMessage(functionName, parameter).
@@ -82,21 +58,8 @@ namespace UnityEngine
 
 	public struct AnimatorStateInfo
 	{
-		readonly string m_Name;
-		internal AnimatorStateInfo(string name, float normalizedTime, float length, bool loop)
-		{
-			m_Name = name;
-			this.normalizedTime = normalizedTime;
-			this.length = length;
-			this.loop = loop;
-		}
+		internal AnimatorStateInfo(float normalizedTime) { this.normalizedTime = normalizedTime; }
 		public float normalizedTime { get; }
-		public float length { get; }
-		public bool loop { get; }
-		public int shortNameHash => Animator.StringToHash(m_Name ?? "");
-		public int fullPathHash => Animator.StringToHash("Base Layer." + m_Name);
-		public int nameHash => fullPathHash;
-		public bool IsName(string name) => m_Name != null && (name == m_Name || name == "Base Layer." + m_Name);
 	}
 
 	public class StateMachineBehaviour : ScriptableObject
@@ -109,65 +72,41 @@ namespace UnityEngine
 	public sealed class Animator : Behaviour
 	{
 		RuntimeAnimatorController m_Controller;
-		public float speed = 1f;
-		public AnimatorUpdateMode updateMode;
 		[NonSerialized] AnimatorState m_State;
 		[NonSerialized] float m_Time, m_EventCursor;
 		[NonSerialized] Dictionary<string, float> m_Params;
 		[NonSerialized] HashSet<string> m_Triggers = new HashSet<string>();
 		[NonSerialized] Dictionary<AnimatorState, StateMachineBehaviour[]> m_Behaviours = new Dictionary<AnimatorState, StateMachineBehaviour[]>();
 
-		// Setting it enters the default state on the next update; parameters start from the controller's defaults.
-		public RuntimeAnimatorController runtimeAnimatorController
-		{
-			get => m_Controller;
-			set { m_Controller = value; m_State = null; m_Params = null; m_Triggers.Clear(); m_Behaviours.Clear(); }
-		}
+		// The default state is entered on the next update.
+		public RuntimeAnimatorController runtimeAnimatorController { set => m_Controller = value; }
 
-		Dictionary<string, float> Params => m_Params ??= m_Controller != null
-			? new Dictionary<string, float>(m_Controller.parameters) : new Dictionary<string, float>();
+		Dictionary<string, float> Params => m_Params ??= new Dictionary<string, float>();
 
 		public void SetTrigger(string name) => m_Triggers.Add(name);
-		public void ResetTrigger(string name) => m_Triggers.Remove(name);
 		public void SetInteger(string name, int value) => Params[name] = value;
 		public int GetInteger(string name) => Params.TryGetValue(name, out float v) ? (int)v : 0;
 		public void SetFloat(string name, float value) => Params[name] = value;
 		public float GetFloat(string name) => Params.TryGetValue(name, out float v) ? v : 0f;
-		public void SetBool(string name, bool value) => Params[name] = value ? 1f : 0f;
-		public bool GetBool(string name) => Params.TryGetValue(name, out float v) && v != 0f;
-
-		public static int StringToHash(string name)
-		{
-			uint crc = 0xFFFFFFFF;
-			foreach (byte b in Encoding.UTF8.GetBytes(name))
-			{
-				crc ^= b;
-				for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320 : crc >> 1;
-			}
-			return (int)~crc;
-		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => Info(m_State, m_Time);
 
 		static AnimatorStateInfo Info(AnimatorState s, float time) =>
-			s == null ? default : new AnimatorStateInfo(s.name, time / Len(s), s.length, s.loop);
+			s == null ? default : new AnimatorStateInfo(time / Len(s));
 
 		static float Len(AnimatorState s) => Mathf.Max(s.length, 1e-4f);
 
-		// Switches now; NegativeInfinity keeps the current time when it is the same state, else starts at 0.
-		public void Play(string stateName) => Play(stateName, -1, float.NegativeInfinity);
-		public void Play(string stateName, int layer) => Play(stateName, layer, float.NegativeInfinity);
+		// Switches now, to the state at normalizedTime (the same state: only its time is set).
 		public void Play(string stateName, int layer, float normalizedTime)
 		{
 			AnimatorState s = m_Controller?.GetState(stateName);
 			if (s == null) { Debug.LogWarning("Animator.Play: state '" + stateName + "' not found"); return; }
-			bool keep = float.IsNegativeInfinity(normalizedTime);
-			if (s != m_State) Switch(s, keep ? 0f : normalizedTime);
-			else if (!keep) { m_Time = normalizedTime * Len(s); m_EventCursor = normalizedTime - 1e-6f; }
+			if (s != m_State) Switch(s, normalizedTime);
+			else { m_Time = normalizedTime * Len(s); m_EventCursor = normalizedTime - 1e-6f; }
 		}
 
-		// One step: advance the time, send the crossed animation events, OnStateUpdate, then the first matching
-		// transition (any-state ones first, then the current state's, then the exit-time one).
+		// One step: advance the time, send the crossed animation events, OnStateUpdate, then the first transition
+		// whose trigger is set (any-state ones first, then the current state's), else the exit-time one.
 		public void Update(float deltaTime)
 		{
 			if (m_Controller == null) return;
@@ -178,7 +117,7 @@ namespace UnityEngine
 				Switch(first, 0f);
 			}
 			AnimatorState state = m_State;
-			m_Time += deltaTime * speed;
+			m_Time += deltaTime;
 			float n = m_Time / Len(state);
 			state.pose?.Invoke(gameObject, state.loop ? n % 1f : Mathf.Min(n, 1f));
 			FireEvents(state, n);
@@ -193,28 +132,12 @@ namespace UnityEngine
 			foreach (bool any in new[] { true, false })
 				foreach (AnimatorTransition t in m_Controller.transitions)
 				{
-					if (any != (t.from == null) || (!any && t.from != state.name) || !Matches(t, state)) continue;
-					if (t.trigger != null) m_Triggers.Remove(t.trigger);
+					if (any != (t.from == null) || (!any && t.from != state.name) || !m_Triggers.Contains(t.trigger)) continue;
+					m_Triggers.Remove(t.trigger);
 					Switch(m_Controller.GetState(t.to), 0f);
 					return;
 				}
 			if (state.next != null && n >= 1f) Switch(m_Controller.GetState(state.next), 0f);
-		}
-
-		bool Matches(AnimatorTransition t, AnimatorState current)
-		{
-			if (t.trigger != null) return m_Triggers.Contains(t.trigger);
-			if (t.parameter == null || (t.from == null && t.to == current.name)) return false;
-			float v = Params.TryGetValue(t.parameter, out float x) ? x : 0f;
-			switch (t.mode)
-			{
-				case AnimatorConditionMode.If: return v != 0f;
-				case AnimatorConditionMode.IfNot: return v == 0f;
-				case AnimatorConditionMode.Greater: return v > t.threshold;
-				case AnimatorConditionMode.Less: return v < t.threshold;
-				case AnimatorConditionMode.Equals: return v == t.threshold;
-				default: return v != t.threshold;
-			}
 		}
 
 		void FireEvents(AnimatorState state, float n)

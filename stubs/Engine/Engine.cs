@@ -96,7 +96,7 @@ namespace UnityEngine
 			// 4) animators
 			foreach (Component c in s_Components.ToArray())
 				if (c is Animator a && !a.m_Destroyed && a.isActiveAndEnabled)
-					a.Update(a.updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime);
+					a.Update(Time.deltaTime);
 
 			// 5) LateUpdate
 			foreach (MonoBehaviour mb in Behaviours()) if (mb.m_On && mb.m_Started && !mb.m_Destroyed) Message(mb, "LateUpdate");

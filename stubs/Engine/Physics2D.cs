@@ -1,40 +1,34 @@
 // Stand-in for Unity's 2D physics (UnityEngine): Physics2D, Rigidbody2D, Collider2D (Box, Edge), Collision2D.
 // Plain: bodies integrate gravity and velocity each fixed step; colliders are world AABBs; overlapping solid
-// pairs push the dynamic body out along the axis of least penetration and stop it (full friction); Enter/Stay/Exit messages as Unity.
-using System;
+// pairs push the dynamic body out along the axis of least penetration and stop it (full friction); Enter/Exit messages
+// as Unity, for triggers Enter only.
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode2D { Force, Impulse }
+	public enum ForceMode2D { Impulse }
 
 	public static class Physics2D
 	{
-		public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
+		public static Vector2 gravity { get; } = new Vector2(0f, -9.81f);
 
 		sealed class Contact { public Collider2D a, b; public bool trigger; public Collision2D forA, forB; }
 		static readonly Dictionary<(Collider2D, Collider2D), Contact> s_Contacts = new Dictionary<(Collider2D, Collider2D), Contact>();
 
 		internal static void Reset()
 		{
-			gravity = new Vector2(0f, -9.81f);
 			s_Contacts.Clear();
 		}
 
-		static bool Live(Collider2D c)
-		{
-			if (c.m_Destroyed || !c.isActiveAndEnabled) return false;
-			Rigidbody2D rb = c.attachedRigidbody;
-			return rb == null || rb.simulated;
-		}
+		static bool Live(Collider2D c) => !c.m_Destroyed && c.isActiveAndEnabled;
 
 		static bool Dynamic(Rigidbody2D rb) => rb != null && !rb.isKinematic;
 
 		internal static void Step(float dt)
 		{
 			foreach (Rigidbody2D rb in Engine.s_Components.OfType<Rigidbody2D>().ToArray())
-				if (!rb.m_Destroyed && rb.simulated && rb.gameObject.activeInHierarchy) rb.Integrate(dt);
+				if (!rb.m_Destroyed && rb.gameObject.activeInHierarchy) rb.Integrate(dt);
 
 			Collider2D[] cols = Engine.s_Components.OfType<Collider2D>().Where(Live).ToArray();
 			for (int i = 0; i < cols.Length; i++)
@@ -69,13 +63,6 @@ namespace UnityEngine
 						s_Contacts[key] = new Contact { a = a, b = b, forA = ca, forB = cb };
 						SendBoth(a, b, "OnCollisionEnter2D", ca, cb);
 					}
-					else
-					{
-						bool same = contact.a == a;
-						contact.forA = same ? ca : cb;
-						contact.forB = same ? cb : ca;
-						SendBoth(a, b, "OnCollisionStay2D", ca, cb);
-					}
 				}
 
 			// Pairs whose collider was disabled, deactivated or destroyed end (Exit for collisions).
@@ -83,17 +70,15 @@ namespace UnityEngine
 				if (!Live(kv.Value.a) || !Live(kv.Value.b)) End(kv.Key, kv.Value);
 		}
 
+		// Collisions send Exit as Unity; triggers end silently.
 		static void End((Collider2D, Collider2D) key, Contact c)
 		{
 			s_Contacts.Remove(key);
-			if (c.trigger) SendBoth(c.a, c.b, "OnTriggerExit2D", c.b, c.a);
-			else SendBoth(c.a, c.b, "OnCollisionExit2D", c.forA, c.forB);
+			if (!c.trigger) SendBoth(c.a, c.b, "OnCollisionExit2D", c.forA, c.forB);
 		}
 
-		// Triggers end silently when a side is gone; collisions send Exit as Unity.
 		static void SendBoth(Collider2D a, Collider2D b, string message, object argA, object argB)
 		{
-			if (message == "OnTriggerExit2D" && (!Live(a) || !Live(b))) return;
 			SendTo(a, message, argA);
 			SendTo(b, message, argB);
 		}
@@ -119,7 +104,6 @@ namespace UnityEngine
 			float dir = ba.center[axis] < bb.center[axis] ? -1f : 1f;   // the way a moves away from b
 			Vector3 normalA = Vector3.zero;
 			normalA[axis] = dir;
-			Vector2 relative = (ra != null ? ra.velocity : Vector2.zero) - (rb != null ? rb.velocity : Vector2.zero);
 			float shareA = Dynamic(ra) ? (Dynamic(rb) ? 0.5f : 1f) : 0f, shareB = Dynamic(rb) ? 1f - shareA : 0f;
 			if (shareA > 0f) Push(ra, normalA, pen * shareA);
 			if (shareB > 0f) Push(rb, -normalA, pen * shareB);
@@ -129,8 +113,8 @@ namespace UnityEngine
 			Vector3 point = Vector3.zero;
 			point[other] = (Mathf.Max(ba.min[other], bb.min[other]) + Mathf.Min(ba.max[other], bb.max[other])) * 0.5f;
 			point[axis] = (dir > 0 ? bb.max[axis] : bb.min[axis]) - dir * pen * shareB;
-			ca = new Collision2D(b, a, rb, new ContactPoint2D(point, normalA, b, a), relative);
-			cb = new Collision2D(a, b, ra, new ContactPoint2D(point, -normalA, a, b), -relative);
+			ca = new Collision2D(b, new ContactPoint2D(point));
+			cb = new Collision2D(a, new ContactPoint2D(point));
 		}
 
 		static void Push(Rigidbody2D body, Vector3 normal, float distance)
@@ -143,52 +127,32 @@ namespace UnityEngine
 
 	public sealed class Rigidbody2D : Component
 	{
-		public float gravityScale = 1f, mass = 1f, drag, angularVelocity;
-		public bool isKinematic, simulated = true;
-		Vector2 m_Velocity;
-		[NonSerialized] bool m_Sleeping;
+		public float gravityScale = 1f, mass = 1f;
+		public bool isKinematic;
+		public Vector2 velocity { get; set; }
 
-		public Vector2 velocity { get => m_Velocity; set { m_Velocity = value; m_Sleeping = false; } }
-		public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
-		public void MovePosition(Vector2 p) => position = p;
-		public void Sleep() => m_Sleeping = true;
-		public void WakeUp() => m_Sleeping = false;
-
-		public void AddForce(Vector2 force) => AddForce(force, ForceMode2D.Force);
-		public void AddForce(Vector2 force, ForceMode2D mode)
-		{
-			if (isKinematic) return;
-			velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
-		}
+		public void AddForce(Vector2 force, ForceMode2D mode) => velocity += force / mass;   // an impulse, the one mode
 
 		internal void Integrate(float dt)
 		{
-			if (isKinematic || m_Sleeping) return;
-			m_Velocity += Physics2D.gravity * gravityScale * dt;
-			m_Velocity *= Mathf.Clamp01(1f - drag * dt);
-			transform.position += (Vector3)(m_Velocity * dt);
-			if (angularVelocity != 0f) transform.Rotate(0f, 0f, angularVelocity * dt);
+			if (isKinematic) return;
+			velocity += Physics2D.gravity * gravityScale * dt;
+			transform.position += (Vector3)(velocity * dt);
 		}
 	}
 
 	public class Collider2D : Behaviour
 	{
 		public bool isTrigger;
-		public Vector2 offset;
 
 		public Rigidbody2D attachedRigidbody => gameObject.GetComponentInParent<Rigidbody2D>();
-		public virtual Bounds bounds => new Bounds(transform.TransformPoint(offset), Vector3.zero);
+		public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
 
-		protected static Bounds Around(Transform t, IEnumerable<Vector2> localPoints)
+		protected static Bounds Around(Transform t, Vector2[] localPoints)
 		{
-			Bounds? b = null;
-			foreach (Vector2 p in localPoints)
-			{
-				Vector3 w = t.TransformPoint(p);
-				if (b == null) b = new Bounds(w, Vector3.zero);
-				else { Bounds x = b.Value; x.Encapsulate(w); b = x; }
-			}
-			return b ?? new Bounds(t.position, Vector3.zero);
+			Bounds b = new Bounds(t.TransformPoint(localPoints[0]), Vector3.zero);
+			for (int i = 1; i < localPoints.Length; i++) b.Encapsulate(t.TransformPoint(localPoints[i]));
+			return b;
 		}
 	}
 
@@ -200,7 +164,7 @@ namespace UnityEngine
 			get
 			{
 				Vector2 h = size * 0.5f;
-				return Around(transform, new[] { offset - h, offset + h, offset + new Vector2(h.x, -h.y), offset + new Vector2(-h.x, h.y) });
+				return Around(transform, new[] { new Vector2(-h.x, -h.y), h, new Vector2(h.x, -h.y), new Vector2(-h.x, h.y) });
 			}
 		}
 	}
@@ -208,14 +172,12 @@ namespace UnityEngine
 	public sealed class EdgeCollider2D : Collider2D
 	{
 		public Vector2[] points = { new Vector2(-0.5f, 0f), new Vector2(0.5f, 0f) };
-		public float edgeRadius = 0.01f;
-		public int pointCount => points.Length;
 		public override Bounds bounds
 		{
 			get
 			{
-				Bounds b = Around(transform, points.Select(p => p + offset));
-				b.extents += new Vector3(edgeRadius, edgeRadius, 0f);
+				Bounds b = Around(transform, points);
+				b.extents += new Vector3(0.01f, 0.01f, 0f);   // the edge's radius
 				return b;
 			}
 		}
@@ -224,33 +186,20 @@ namespace UnityEngine
 	public struct ContactPoint2D
 	{
 		public Vector2 point { get; }
-		public Vector2 normal { get; }
-		public Collider2D collider { get; }
-		public Collider2D otherCollider { get; }
-		internal ContactPoint2D(Vector2 point, Vector2 normal, Collider2D collider, Collider2D otherCollider)
-		{
-			this.point = point; this.normal = normal; this.collider = collider; this.otherCollider = otherCollider;
-		}
+		internal ContactPoint2D(Vector2 point) { this.point = point; }
 	}
 
-	// As seen by one side: gameObject, collider, rigidbody and transform are the other side's.
+	// As seen by one side: collider and gameObject are the other side's.
 	public class Collision2D
 	{
 		public Collider2D collider { get; }
-		public Collider2D otherCollider { get; }
-		public Rigidbody2D rigidbody { get; }
 		public ContactPoint2D[] contacts { get; }
-		public Vector2 relativeVelocity { get; }
 		public GameObject gameObject => collider.gameObject;
-		public Transform transform => collider.transform;
 
-		internal Collision2D(Collider2D collider, Collider2D otherCollider, Rigidbody2D rigidbody, ContactPoint2D contact, Vector2 relativeVelocity)
+		internal Collision2D(Collider2D collider, ContactPoint2D contact)
 		{
 			this.collider = collider;
-			this.otherCollider = otherCollider;
-			this.rigidbody = rigidbody;
 			contacts = new[] { contact };
-			this.relativeVelocity = relativeVelocity;
 		}
 	}
 }
