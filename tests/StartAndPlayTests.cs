@@ -136,7 +136,7 @@ public class StartAndPlayTests
 		Play.StartGuidedRun();
 		GameObject next = (GameObject)GameController.Instance.platform.createdFloaters[1];
 		Play.TapAtAngle(321.5f, 324.5f);
-		Assert.True(Play.RunUntil(() => Play.PlayerObject.GetComponent<Adsorb>().targetTransform.IsChildOf(next.transform), 3f));
+		Assert.True(Play.RunUntil(() => Play.PlayerObject.GetComponent<Adsorb>().targetTransform.parent == next.transform, 3f));
 		Assert.True(Play.RunUntil(() => Play.Active("ReviveUI"), 3f));
 		Assert.NotSame(next, Play.Player.Floater);
 		Assert.Equal(0f, Play.Score);
