@@ -8,18 +8,14 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public enum SystemLanguage { Chinese, ChineseSimplified, ChineseTraditional, English, French, German, Italian, Japanese, Korean, Portuguese, Russian, Spanish, Unknown }
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
+	public enum SystemLanguage { Chinese, ChineseSimplified, English }
 
 	public static class Application
 	{
 		internal static string s_LoadedLevelName = "";
 		public static readonly List<string> openedURLs = new List<string>();
-		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-		public static RuntimePlatform platform => RuntimePlatform.Android;
-		public static bool isEditor => false;
+		public static SystemLanguage systemLanguage => SystemLanguage.English;
 		public static string persistentDataPath => Engine.DataPath;
-		public static string dataPath => AppContext.BaseDirectory;
 		public static string loadedLevelName => s_LoadedLevelName;
 
 		public static void OpenURL(string url)
@@ -30,20 +26,10 @@ namespace UnityEngine
 
 		// Takes effect at the end of the current frame.
 		public static void LoadLevel(string name) => Engine.s_PendingScene = name;
-		public static AsyncOperation LoadLevelAsync(string name)
-		{
-			var op = new AsyncOperation();
-			Engine.s_PendingScene = name;
-			Engine.s_LoadOps.Add(op);
-			return op;
-		}
+		public static void LoadLevelAsync(string name) => Engine.s_PendingScene = name;
 
-		// Writes a blank 1x1 PNG at the end of the frame.
-		public static void CaptureScreenshot(string filename) => CaptureScreenshot(filename, 1);
-		public static void CaptureScreenshot(string filename, int superSize) =>
-			Engine.s_Screenshots.Add(Path.IsPathRooted(filename) ? filename : Path.Combine(persistentDataPath, filename));
-
-		public static void Quit() => PlayerPrefs.Save();
+		// Writes a blank 1x1 PNG under persistentDataPath at the end of the frame.
+		public static void CaptureScreenshot(string filename) => Engine.s_Screenshots.Add(Path.Combine(persistentDataPath, filename));
 	}
 
 	public static class PlayerPrefs
@@ -63,10 +49,9 @@ namespace UnityEngine
 					foreach (string line in File.ReadAllLines(FilePath))
 					{
 						int eq = line.IndexOf('='), colon = line.IndexOf(':', eq + 1);
-						if (eq < 0 || colon < 0) continue;
-						string key = Unescape(line.Substring(0, eq)), type = line.Substring(eq + 1, colon - eq - 1), v = line.Substring(colon + 1);
+						string key = line.Substring(0, eq), type = line.Substring(eq + 1, colon - eq - 1), v = line.Substring(colon + 1);
 						s_Values[key] = type == "i" ? int.Parse(v, CultureInfo.InvariantCulture)
-							: type == "f" ? (object)float.Parse(v, CultureInfo.InvariantCulture) : Unescape(v);
+							: type == "f" ? (object)float.Parse(v, CultureInfo.InvariantCulture) : v;
 					}
 				return s_Values;
 			}
@@ -74,12 +59,9 @@ namespace UnityEngine
 
 		public static void SetInt(string key, int value) => Values[key] = value;
 		public static void SetFloat(string key, float value) => Values[key] = value;
-		public static void SetString(string key, string value) => Values[key] = value ?? "";
-		public static int GetInt(string key) => GetInt(key, 0);
+		public static void SetString(string key, string value) => Values[key] = value;
 		public static int GetInt(string key, int defaultValue) => Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-		public static float GetFloat(string key) => GetFloat(key, 0f);
 		public static float GetFloat(string key, float defaultValue) => Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-		public static string GetString(string key) => GetString(key, "");
 		public static string GetString(string key, string defaultValue) => Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
 		public static bool HasKey(string key) => Values.ContainsKey(key);
 		public static void DeleteKey(string key) => Values.Remove(key);
@@ -91,48 +73,26 @@ namespace UnityEngine
 			foreach (var kv in Values)
 			{
 				string v = kv.Value is int i ? "i:" + i.ToString(CultureInfo.InvariantCulture)
-					: kv.Value is float f ? "f:" + f.ToString("R", CultureInfo.InvariantCulture) : "s:" + Escape((string)kv.Value);
-				sb.Append(Escape(kv.Key)).Append('=').Append(v).Append('\n');
+					: kv.Value is float f ? "f:" + f.ToString("R", CultureInfo.InvariantCulture) : "s:" + kv.Value;
+				sb.Append(kv.Key).Append('=').Append(v).Append('\n');
 			}
 			Directory.CreateDirectory(Engine.DataPath);
 			File.WriteAllText(FilePath, sb.ToString());
 		}
-
-		static string Escape(string s) => s.Replace("\\", "\\\\").Replace("\n", "\\n").Replace("\r", "\\r").Replace("=", "\\e");
-		static string Unescape(string s)
-		{
-			var sb = new StringBuilder();
-			for (int i = 0; i < s.Length; i++)
-			{
-				if (s[i] != '\\' || i + 1 == s.Length) { sb.Append(s[i]); continue; }
-				char c = s[++i];
-				sb.Append(c == 'n' ? '\n' : c == 'r' ? '\r' : c == 'e' ? '=' : c);
-			}
-			return sb.ToString();
-		}
 	}
 
-	// Every call writes one line to Engine.Log (standard error).
+	// Every call writes one line to standard error.
 	public static class Debug
 	{
-		public static void Log(object message) => Engine.Log.WriteLine(message);
-		public static void Log(object message, Object context) => Log(message);
-		public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
+		public static void Log(object message) => Console.Error.WriteLine(message);
 		public static void LogWarning(object message) => Log("Warning: " + message);
-		public static void LogWarning(object message, Object context) => LogWarning(message);
 		public static void LogError(object message) => Log("Error: " + message);
-		public static void LogError(object message, Object context) => LogError(message);
 		public static void LogException(Exception exception) => Log("Exception: " + exception);
-		public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
-		public static void Assert(bool condition, object message) { if (!condition) LogError("Assertion failed: " + message); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 	}
 
 	public static class Gizmos
 	{
 		public static Color color { get; set; } = Color.white;
 		public static void DrawWireCube(Vector3 center, Vector3 size) { }
-		public static void DrawLine(Vector3 from, Vector3 to) { }
 	}
 }

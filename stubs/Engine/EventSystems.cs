@@ -1,24 +1,18 @@
 // Stand-in for Unity's UnityEngine.EventSystems (only what the UI builds on): the click handler interface,
-// the event data, and EventSystem (whether the pointer is over UI is told by the host: Engine.PointerOverUI).
+// the event data, and EventSystem (the pointer is over UI during an Engine.Click).
 namespace UnityEngine.EventSystems
 {
-	public interface IEventSystemHandler { }
-	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+	public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
 
 	public class BaseEventData
 	{
-		protected readonly EventSystem m_EventSystem;
-		public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
-		public GameObject selectedObject { get; set; }
+		public BaseEventData(EventSystem eventSystem) { }
 	}
 
 	public class PointerEventData : BaseEventData
 	{
-		public enum InputButton { Left, Right, Middle }
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-		public Vector2 position { get; set; }
-		public InputButton button { get; set; }
-		public GameObject pointerPress { get; set; }
+		public Vector2 position { get; }
 	}
 
 	public class EventSystem : MonoBehaviour
@@ -31,12 +25,9 @@ namespace UnityEngine.EventSystems
 				if (s_Current == null) s_Current = new GameObject("EventSystem").AddComponent<EventSystem>();
 				return s_Current;
 			}
-			set => s_Current = value;
 		}
 
 		protected virtual void Awake() => s_Current = this;
-		protected virtual void OnEnable() => s_Current = this;
 		public bool IsPointerOverGameObject() => Engine.PointerOverUI;
-		public bool IsPointerOverGameObject(int pointerId) => Engine.PointerOverUI;
 	}
 }
