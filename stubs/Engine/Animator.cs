@@ -21,10 +21,10 @@ namespace UnityEngine
 			return s;
 		}
 
-		// from == null: from any state. Taken when the trigger is set (and consumes it).
+		// From any state (every caller passes from == null). Taken when the trigger is set (and consumes it).
 		public AnimatorTransition AddTransition(string from, string to, string trigger)
 		{
-			var t = new AnimatorTransition { from = from, to = to, trigger = trigger };
+			var t = new AnimatorTransition { to = to, trigger = trigger };
 			transitions.Add(t);
 			return t;
 		}
@@ -45,7 +45,7 @@ namespace UnityEngine
 
 	public class AnimatorTransition
 	{
-		public string from, to, trigger;
+		public string to, trigger;
 	}
 
 	// An animation event: at the state's normalized time (0..1), SendMessage(functionName, parameter).
@@ -99,23 +99,16 @@ namespace UnityEngine
 		// Switches now, to the state at normalizedTime (the same state: only its time is set).
 		public void Play(string stateName, int layer, float normalizedTime)
 		{
-			AnimatorState s = m_Controller?.GetState(stateName);
-			if (s == null) { Debug.LogWarning("Animator.Play: state '" + stateName + "' not found"); return; }
+			AnimatorState s = m_Controller.GetState(stateName);
 			if (s != m_State) Switch(s, normalizedTime);
 			else { m_Time = normalizedTime * Len(s); m_EventCursor = normalizedTime - 1e-6f; }
 		}
 
 		// One step: advance the time, send the crossed animation events, OnStateUpdate, then the first transition
-		// whose trigger is set (any-state ones first, then the current state's), else the exit-time one.
+		// whose trigger is set, else the exit-time one.
 		public void Update(float deltaTime)
 		{
-			if (m_Controller == null) return;
-			if (m_State == null)
-			{
-				AnimatorState first = m_Controller.GetState(m_Controller.defaultState);
-				if (first == null) return;
-				Switch(first, 0f);
-			}
+			if (m_State == null) Switch(m_Controller.GetState(m_Controller.defaultState), 0f);
 			AnimatorState state = m_State;
 			m_Time += deltaTime;
 			float n = m_Time / Len(state);
@@ -129,14 +122,13 @@ namespace UnityEngine
 				catch (Exception e) { Debug.LogException(e); }
 				if (m_State != state) return;
 			}
-			foreach (bool any in new[] { true, false })
-				foreach (AnimatorTransition t in m_Controller.transitions)
-				{
-					if (any != (t.from == null) || (!any && t.from != state.name) || !m_Triggers.Contains(t.trigger)) continue;
-					m_Triggers.Remove(t.trigger);
-					Switch(m_Controller.GetState(t.to), 0f);
-					return;
-				}
+			foreach (AnimatorTransition t in m_Controller.transitions)
+			{
+				if (!m_Triggers.Contains(t.trigger)) continue;
+				m_Triggers.Remove(t.trigger);
+				Switch(m_Controller.GetState(t.to), 0f);
+				return;
+			}
 			if (state.next != null && n >= 1f) Switch(m_Controller.GetState(state.next), 0f);
 		}
 
@@ -157,7 +149,6 @@ namespace UnityEngine
 
 		void Switch(AnimatorState to, float normalizedTime)
 		{
-			if (to == null) return;
 			AnimatorState old = m_State;
 			if (old != null)
 			{

@@ -63,8 +63,6 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue) => Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
 		public static float GetFloat(string key, float defaultValue) => Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
 		public static string GetString(string key, string defaultValue) => Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-		public static bool HasKey(string key) => Values.ContainsKey(key);
-		public static void DeleteKey(string key) => Values.Remove(key);
 		public static void DeleteAll() => Values.Clear();
 
 		public static void Save()
@@ -85,14 +83,13 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) => Console.Error.WriteLine(message);
-		public static void LogWarning(object message) => Log("Warning: " + message);
 		public static void LogError(object message) => Log("Error: " + message);
 		public static void LogException(Exception exception) => Log("Exception: " + exception);
 	}
 
 	public static class Gizmos
 	{
-		public static Color color { get; set; } = Color.white;
+		public static Color color { set { } }
 		public static void DrawWireCube(Vector3 center, Vector3 size) { }
 	}
 }

@@ -21,7 +21,7 @@ namespace UnityEngine
 
 	public sealed class AudioListener : Behaviour
 	{
-		public static bool pause { get; set; }
-		public static float volume { get; set; } = 1f;
+		public static bool pause { set { } }
+		public static float volume { set { } }
 	}
 }

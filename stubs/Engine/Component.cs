@@ -13,7 +13,7 @@ namespace UnityEngine
 
 		public GameObject gameObject => m_GameObject;
 		public Transform transform => m_GameObject.m_Transform;
-		public override string name { get => m_GameObject.name; set => m_GameObject.name = value; }
+		public override string name => m_GameObject.name;
 		public bool CompareTag(string tag) => m_GameObject.CompareTag(tag);
 
 		public T GetComponent<T>() => m_GameObject.GetComponent<T>();

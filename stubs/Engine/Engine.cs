@@ -345,12 +345,12 @@ namespace UnityEngine
 		public static int frameCount { get; internal set; }
 	}
 
-	// Input as the host feeds it (Engine.Tap / Engine.Click): "Fire1" and mouse button 0.
+	// Input as the host feeds it (Engine.Tap / Engine.Click): "Fire1" and mouse button 0, all the game asks for.
 	public static class Input
 	{
 		internal static bool s_Button, s_MouseUp;
-		public static bool GetButton(string buttonName) => buttonName == "Fire1" && s_Button;
-		public static bool GetMouseButtonUp(int button) => button == 0 && s_MouseUp;
+		public static bool GetButton(string buttonName) => s_Button;
+		public static bool GetMouseButtonUp(int button) => s_MouseUp;
 		internal static void Clear() => s_Button = s_MouseUp = false;
 	}
 

@@ -11,13 +11,10 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		static int s_NextId;
-		[NonSerialized] int m_Id = ++s_NextId;
 		[NonSerialized] internal bool m_Destroyed;
 		string m_Name = "";
 
 		public virtual string name { get => m_Name; set => m_Name = value; }
-		public int GetInstanceID() => m_Id;
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 
 		static bool IsNull(Object o) => o is null || o.m_Destroyed;
@@ -28,8 +25,6 @@ namespace UnityEngine
 			return an || bn ? an && bn : ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) => !(a == b);
-		public override bool Equals(object o) => ReferenceEquals(this, o);
-		public override int GetHashCode() => m_Id;
 
 		// ---- Destroy ----
 		public static void Destroy(Object obj) => Engine.s_Destroys.Add(obj);
@@ -52,7 +47,6 @@ namespace UnityEngine
 			if (src == null)
 			{
 				Object copy = ((ScriptableObject)original).CloneSelf();
-				copy.m_Id = ++s_NextId;
 				copy.m_Name = original.name + "(Clone)";
 				return copy;
 			}

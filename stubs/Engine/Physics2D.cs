@@ -38,7 +38,7 @@ namespace UnityEngine
 					if (!Live(a) || !Live(b)) continue;
 					Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
 					if ((ra == null && rb == null) || ra == rb) continue;
-					var key = a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a);
+					var key = (a, b);   // the registry keeps its order, so a pair always comes the same way round
 					s_Contacts.TryGetValue(key, out Contact contact);
 					bool trigger = a.isTrigger || b.isTrigger;
 					if (!trigger && !Dynamic(ra) && !Dynamic(rb))
@@ -141,12 +141,12 @@ namespace UnityEngine
 		}
 	}
 
-	public class Collider2D : Behaviour
+	public abstract class Collider2D : Behaviour
 	{
 		public bool isTrigger;
 
 		public Rigidbody2D attachedRigidbody => gameObject.GetComponentInParent<Rigidbody2D>();
-		public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
+		public abstract Bounds bounds { get; }
 
 		protected static Bounds Around(Transform t, Vector2[] localPoints)
 		{

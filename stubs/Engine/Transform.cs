@@ -70,7 +70,6 @@ namespace UnityEngine
 			if (was != gameObject.activeInHierarchy) Engine.SyncTree(gameObject);
 		}
 
-		public Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
 		public int childCount => m_Children.Count;
 		public Transform GetChild(int index) => m_Children[index];
 

@@ -22,8 +22,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static implicit operator float(ObscuredFloat value) { return value.m_Value; }
         public static bool operator ==(ObscuredFloat a, ObscuredFloat b) { return a.m_Value == b.m_Value; }
         public static bool operator !=(ObscuredFloat a, ObscuredFloat b) { return a.m_Value != b.m_Value; }
-        public override bool Equals(object obj) { return obj is ObscuredFloat o && o.m_Value == m_Value; }
-        public override int GetHashCode() { return m_Value.GetHashCode(); }
     }
 
     public struct ObscuredBool
@@ -34,8 +32,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static implicit operator bool(ObscuredBool value) { return value.m_Value; }
         public static bool operator ==(ObscuredBool a, ObscuredBool b) { return a.m_Value == b.m_Value; }
         public static bool operator !=(ObscuredBool a, ObscuredBool b) { return a.m_Value != b.m_Value; }
-        public override bool Equals(object obj) { return obj is ObscuredBool o && o.m_Value == m_Value; }
-        public override int GetHashCode() { return m_Value.GetHashCode(); }
     }
 
     public static class ObscuredPrefs

@@ -36,7 +36,7 @@ namespace UnityEngine.UI
     {
         // Instantiate gives a clone its own event: runtime listeners are not copied, as in Unity.
         [field: NonSerialized]
-        public UnityEvent onClick { get; set; } = new UnityEvent();
+        public UnityEvent onClick { get; } = new UnityEvent();
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
@@ -70,6 +70,6 @@ namespace UnityEngine.UI
     public class Scrollbar : Selectable
     {
         [field: NonSerialized]
-        public UnityEvent<float> onValueChanged { get; set; } = new UnityEvent<float>();
+        public UnityEvent<float> onValueChanged { get; } = new UnityEvent<float>();
     }
 }
