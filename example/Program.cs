@@ -79,9 +79,10 @@ public static class Program
 			}
 			GameObject target = UnityEngine.Object.FindObjectsOfType<Selectable>().Select(s => s.gameObject)
 				.Where(g => g.name == name && g.activeInHierarchy).Skip(nth - 1).FirstOrDefault();
-			if (target == null || !Engine.Click(target)) {
+			if (target == null) {
 				return "no active button " + name;
 			}
+			Engine.Click(target);
 			return null;
 		case "show":
 			return Show();

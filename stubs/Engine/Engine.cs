@@ -130,7 +130,7 @@ namespace UnityEngine
 
 		// A click on a UI object: Fire1 held and mouse button up over UI; the target's IPointerClickHandlers are
 		// called at the start of the frame's update pass.
-		public static bool Click(GameObject target)
+		public static void Click(GameObject target)
 		{
 			PointerOverUI = true;
 			Input.s_Button = true;
@@ -138,7 +138,6 @@ namespace UnityEngine
 			s_ClickTarget = target;
 			try { Frame(); }
 			finally { PointerOverUI = false; s_ClickTarget = null; }
-			return true;
 		}
 
 		static void DeliverClick()
