@@ -21,12 +21,10 @@ namespace UnityEngine
 			return s;
 		}
 
-		// From any state (every caller passes from == null). Taken when the trigger is set (and consumes it).
-		public AnimatorTransition AddTransition(string from, string to, string trigger)
+		// From any state. Taken when the trigger is set (and consumes it).
+		public void AddTransition(string to, string trigger)
 		{
-			var t = new AnimatorTransition { to = to, trigger = trigger };
-			transitions.Add(t);
-			return t;
+			transitions.Add(new AnimatorTransition { to = to, trigger = trigger });
 		}
 
 		public AnimatorState GetState(string name) => states.FirstOrDefault(s => s.name == name);

@@ -1,6 +1,6 @@
 // Stand-in for Unity Ads (UnityEngine.Advertisements): no ad is shown; AdStandIn says whether one
-// is ready and how a shown one ends (finished, unless a test says otherwise). The result comes back through a hidden "(AdStandIn)"
-// GameObject on the next frame.
+// is ready and how a shown one ends (finished, unless a test says otherwise). The result comes
+// back through a hidden "(AdStandIn)" GameObject on the next frame.
 using System;
 using System.Collections.Generic;
 
