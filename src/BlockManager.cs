@@ -74,7 +74,7 @@ public class BlockManager: MonoBehaviour {
 	}
 		
 	void checkGround() {
-		if (m_grounds.Count > 0) {
+		if (m_grounds.Count > 0 || m_actionGrounds.Count > 0) {
 			GameObject block = null;
 			// Both queues keep spawn order, so checking only the front and stopping at the first
 			// miss holds when blocks are spawned left to right.

@@ -146,9 +146,9 @@ public class CharactorUI : MonoBehaviour
                 });
         }
 
-        // The content height is item height times the number of rows, rounded up for an odd count.
-        // Ten items of height 100 give 5 rows, so 500.
-        float totalHeight = rect.height * Mathf.Ceil(itemCount / 2.0f);
+        // The content height is the rows (rounded up for an odd count) with the gaps between them.
+        // Ten items of height 100 give 5 rows and 4 gaps, so 620.
+        float totalHeight = (rect.height + vertialInterval) * Mathf.Ceil(itemCount / 2.0f) - vertialInterval;
 
         Vector2 size = m_CharactorListContent.GetComponent<RectTransform>().sizeDelta;
         size.y = totalHeight;

@@ -26,11 +26,9 @@ public class DecorationManager: MonoBehaviour
 	void Update ()
 	{
 		int curScore = UnitySingleton<GameController>.Instance.score;
-		if (curScore >= m_BottleAppearScore || curScore - m_LastCheckScore >= m_BottleAppearDeltaScore) {
-			if (m_LastCheckScore == 0) {
-				ShowBottle ();
-				m_LastCheckScore = curScore;
-			}
+		if (m_LastCheckScore == 0 ? curScore >= m_BottleAppearScore : curScore - m_LastCheckScore >= m_BottleAppearDeltaScore) {
+			ShowBottle ();
+			m_LastCheckScore = curScore;
 		}
 	}
 		

@@ -115,7 +115,7 @@ public class DieTipManager : MonoBehaviour
 			int scoreDistance = 0;
 			int bestScoreIndex = -1;
 
-			for (int i = 0; i < sortedScores.Count; i++) {
+			for (int i = 0; i < sortedScores.Count && bestScoreIndex == -1; i++) {
 				scoreDistance = bestScore - (int)sortedScores [i];
 				if (scoreDistance == 0) {
 					bestScoreIndex = i;

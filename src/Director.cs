@@ -29,7 +29,7 @@ public class Director {
     public void ReplaceScene(string scene, bool async = false) {
         m_scenes.RemoveAt (m_scenes.Count - 1);
         this.m_scenes.Add(scene);
-        if (async) {
+        if (!async) {
             Application.LoadLevel (scene);
         } else {
             Application.LoadLevelAsync (scene);
@@ -38,7 +38,7 @@ public class Director {
 
     public void PushScene(string scene, bool async = false) {
         m_scenes.Add (scene);
-        if (async) {
+        if (!async) {
             Application.LoadLevel (scene);
         } else {
             Application.LoadLevelAsync (scene);
@@ -49,7 +49,7 @@ public class Director {
         int idx = m_scenes.Count - 1;
         string scene = m_scenes [idx - 1] as string;
         m_scenes.RemoveAt (idx);
-        if (async) {
+        if (!async) {
             Application.LoadLevel (scene);
         } else {
             Application.LoadLevelAsync (scene);
@@ -63,7 +63,7 @@ public class Director {
     public void PopToSceneStackLevel(int level, bool async = false) {
         string scene = m_scenes [level - 1] as string;
         m_scenes.RemoveRange (level, m_scenes.Count - level);
-        if (async) {
+        if (!async) {
             Application.LoadLevel (scene);
         } else {
             Application.LoadLevelAsync (scene);

@@ -58,7 +58,7 @@ public class GameOverUIController : MonoBehaviour
         }
     }
 
-    void onDestroy()
+    void OnDestroy()
     {
         m_GiftPanel.giftBox.GetComponent<GiftOpenHandler>().onAnimEvent.RemoveAllListeners();
     }

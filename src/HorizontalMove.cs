@@ -32,7 +32,7 @@ public class HorizontalMove : MonoBehaviour {
 				if (m_Speed < 0) {
 					pos.x = Camera.main.ViewportToWorldPoint (new Vector3 (1, 0, 0)).x + m_HalfWidth;
 				} else {
-					pos.x -= Camera.main.ViewportToWorldPoint (new Vector3 (0, 0, 0)).x + m_HalfWidth;
+					pos.x = Camera.main.ViewportToWorldPoint (new Vector3 (0, 0, 0)).x - m_HalfWidth;
 				}
 			} else {
 				enabled = false;
@@ -56,6 +56,10 @@ public class HorizontalMove : MonoBehaviour {
 	/// <returns><c>true</c> if this instance is out camera the specified pos; otherwise, <c>false</c>.</returns>
 	/// <param name="pos">Position.</param>
 	private bool IsOutCamera(Vector3 pos) {
+		if (m_Speed > 0) {
+			pos.x -= m_HalfWidth;
+			return Camera.main.WorldToViewportPoint (pos).x > 1;
+		}
 		pos.x += m_HalfWidth;
 		return Camera.main.WorldToViewportPoint (pos).x < 0;
 	}

@@ -181,6 +181,8 @@ public class MainUI : MonoBehaviour {
 		btnsGO.transform.position = m_BtnsGOPosition;
 		startTipsGO.transform.position = m_StartTipsGOPosition;
 		logoGO.transform.position = m_LogoGOPosition;
+		logoGO.GetComponent<Image> ().CrossFadeAlpha (1, 0, true);
+		startTipsGO.GetComponent<Image> ().CrossFadeAlpha (1, 0, true);
 	}
 
 	// 隐藏UI

@@ -91,5 +91,6 @@ public class PausePanel : MonoBehaviour
 		titleTf.localScale = new Vector3 (0, 0, 1);
 
 		m_State = 1;
+		m_Elapsed = 0;
 	}
 }

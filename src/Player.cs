@@ -315,6 +315,7 @@ public class Player : MonoBehaviour
 					m_PlayerAnimator.SetTrigger("Die");
 					AnimationEventSystem ae = m_PlayerAnimator.gameObject.AddComponent<AnimationEventSystem>();
 					ae.OnAnimationEvent += (ee) => {
+						Destroy(ae);
 						StartCoroutine(WaitForDieComplete(0.8f));
 					};
 					Vector3 turnAngle = m_PlayerTransform.eulerAngles;
@@ -360,12 +361,13 @@ public class Player : MonoBehaviour
 			m_GuideLine.Clear();
 		}
 		m_GameController.camera.GetComponent<Camera2DFollow>().enable = false;
+		GameObject standFloater = m_Floater;
 		if (m_Floater != null) {
 			m_Floater.GetComponentInChildren<AnimWaggle>().Stop();
 			m_Floater = null;
 		}
 		
-		if (m_TouchFloater != m_Floater) {
+		if (m_TouchFloater != null && m_TouchFloater != standFloater) {
 			Debug.Log("#disable touch floter:" + m_TouchFloater +Time.frameCount);
 			m_TouchFloater.GetComponentInChildren<AnimWaggle>().Stop();
 			m_TouchFloater.GetComponent<Waggle>().Restore();
@@ -506,7 +508,7 @@ public class Player : MonoBehaviour
 
 	private Vector3 GetFootPosition()
 	{
-		return m_PlayerTransform.position + new Vector3(0,-0.275f,0);
+		return m_PlayerTransform.position + m_FootOffset;
 	}
 
 	public void Clear()

@@ -254,7 +254,7 @@ public class Shake : MonoBehaviour {
 		if(m_Anable && !force) return;
 		Debug.Log ("StartUpDown:" + m_Anable);
 		m_Anable = true;
-		m_Status |= State.UpDown;
+		m_Status = (m_Status & ~State.JumpOut) | State.UpDown;
 		
 		M_DeltaDistanceFromBalance = 0f;
 		m_FirstBottom = false;

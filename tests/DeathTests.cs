@@ -43,17 +43,29 @@ public class DeathTests
 		Play.TapAtAngle(20f, 40f);
 	}
 
+	private static void AFishJumpsUnderThePlayer()
+	{
+		Object.FindObjectOfType<BlockManager>().Clear();
+		Object.FindObjectOfType<BlockManager>().CreateFish(new Vector2(Play.PlayerObject.transform.position.x, 0));
+		Assert.True(Play.RunUntil(() => Play.Active("DieTip"), 5f));
+	}
+
 	[Fact]
 	public void AFishJumpingUnderThePlayerKillsIt()
 	{
 		StartGuidedRun();
 		AdStandIn.VideoReady = false;
-		Object.FindObjectOfType<BlockManager>().Clear();
-		Object.FindObjectOfType<BlockManager>().CreateFish(new Vector2(Play.PlayerObject.transform.position.x, 0));
-		Assert.True(Play.RunUntil(() => Play.Active("DieTip"), 5f));
+		AFishJumpsUnderThePlayer();
 		Assert.Equal(Singleton<Localizatron>.Instance.Translate("kDieTip2"), Play.TextOf("DieTip", "Text"));
 		Assert.True(Play.RunUntil(() => Play.Active("GameOverUI"), 3f));
 		Assert.Equal((int)DieType.HitByFish, LocalDataManager.Instance.GetDieType());
+
+		// the same player dies to a fish in the next run: no die handler is left over from the first
+		Play.Do("wait 1", "click restart");
+		Assert.True(Play.RunUntil(() => Play.Player.Floater != null && Play.Player.CanJump(), 8f));
+		AFishJumpsUnderThePlayer();
+		Assert.True(Play.RunUntil(() => Play.Active("GameOverUI"), 3f));
+		Assert.Empty(Play.Player.playerAnimator.GetComponents<AnimationEventSystem>());
 	}
 
 	[Fact]
@@ -169,6 +181,8 @@ public class DeathTests
 		Assert.True(Play.Active("MainUI"));
 		Assert.False(Play.Active("GameOverUI"));
 		Assert.Equal(0f, Play.Score);
+		Assert.Equal(1f, GameObject.Find("Logo").GetComponent<Image>().fadeAlpha);
+		Assert.Equal(1f, GameObject.Find("StartTips").GetComponent<Image>().fadeAlpha);
 		Play.StartRun();
 		Assert.Equal(1, Play.Player.Floater.GetComponent<Box>().index);
 	}
@@ -227,6 +241,10 @@ public class DeathTests
 			UserProfile friend = new UserProfile("friend", "Friend", new Texture2D(110, 55));
 			SocialStandIn.Friends.Add(friend);
 			SocialStandIn.SetScore("ToTheLandRank", "friend", 10);
+			foreach (int score in new[] { 21, 30, 40, 50 }) {
+				SocialStandIn.Friends.Add(new UserProfile("friend" + score, "Friend", new Texture2D(8, 8)));
+				SocialStandIn.SetScore("ToTheLandRank", "friend" + score, score);
+			}
 		});
 		LocalDataManager.Instance.SetBestScore(12);
 		Play.StartGuidedRun();
@@ -242,5 +260,10 @@ public class DeathTests
 		Assert.InRange(friendTip.position.x, floaters[6].transform.position.x, floaters[7].transform.position.x);
 		Assert.Equal(110, friendTip.GetComponent<FriendDieTip>().head.sprite.texture.width);
 		Assert.Equal(0.5f, friendTip.GetComponent<FriendDieTip>().head.transform.localScale.x);
+
+		// the friend nearest to the best score (10), and two of the four above it
+		DieTipManager tipManager = tips.GetComponent<DieTipManager>();
+		Assert.True(tipManager.HaveFriendDie(tipManager.ScoreToStep(10)));
+		Assert.Equal(3, new[] { 10, 21, 30, 40, 50 }.Count(s => tipManager.HaveFriendDie(tipManager.ScoreToStep(s))));
 	}
 }

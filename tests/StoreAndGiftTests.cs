@@ -89,6 +89,8 @@ public class StoreAndGiftTests
 		Play.Start();
 		Play.Do("click BtnCharacterBuy", "wait 0.1", "click CharacterItem(Clone) 3");
 		Assert.True(Play.Active("CharactorUI"));
+		// five rows of items 100 high, with the four gaps of 30 between them
+		Assert.Equal(620f, ((RectTransform)GameObject.Find("CharactorUI").transform.Find("Content")).sizeDelta.y);
 		Assert.False(LocalDataManager.Instance.IsCharacterUnlock(2));
 		Assert.Equal(0, LocalDataManager.Instance.GetSelectedCharacterId());
 

@@ -1,5 +1,5 @@
-// Stand-in for Unity's UnityEngine.UI: Graphic (color; CrossFadeAlpha is accepted, but nothing
-// reads a fade, so none is kept), Text, Image, Selectable, Button, Toggle, Scrollbar. No layout or
+// Stand-in for Unity's UnityEngine.UI: Graphic (color; CrossFadeAlpha keeps only the alpha that it
+// fades to, for tests to read), Text, Image, Selectable, Button, Toggle, Scrollbar. No layout or
 // drawing: the host reads the values.
 using System;
 using UnityEngine.Events;
@@ -12,7 +12,9 @@ namespace UnityEngine.UI
         private Color m_Color = Color.white;
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
 
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { }
+        public float fadeAlpha { get; private set; } = 1f;
+
+        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { fadeAlpha = alpha; }
     }
 
     public class Text : Graphic
