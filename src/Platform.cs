@@ -1,9 +1,9 @@
 /*
  * The floaters of the level, on a child of the Stage. AddFloater lays them left to right from
  * generatePos (in the Platform's local space: the x of the last floater added) and numbers their
- * Boxes from 1, the boat being step 0; the Player reports touching, settling on and leaving floaters, and the Platform starts
- * the floater's bobbing, rolls birds, drops the floaters left behind and asks the Stage for more
- * level when few floaters are left ahead.
+ * Boxes from 1, the boat being step 0; the Player reports touching, settling on and leaving
+ * floaters, and the Platform starts the floater's bobbing, rolls birds, drops the floaters left
+ * behind and asks the Stage for more level when few floaters are left ahead.
  */
 using UnityEngine;
 using System.Collections;
