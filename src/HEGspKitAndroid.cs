@@ -34,46 +34,27 @@ internal class HEGspKitAndroid : HEGspKitPlatform
 
 	public override void DC5(int step)
 	{
-		GetAndroidGspProxy().Call("dc5", new object[1]
-		{
-			step
-		});
+		GetAndroidGspProxy().Call("dc5", step);
 	}
 
 	public override void DCStepOfTutorial(int step)
 	{
-		GetAndroidGspProxy().Call("dcStepOfTutorial", new object[1]
-		{
-			step
-		});
+		GetAndroidGspProxy().Call("dcStepOfTutorial", step);
 	}
 
 	public override void DC101(string category, string subCategory, string attachStatus)
 	{
-		GetAndroidGspProxy().Call("dc101", new object[3]
-		{
-			category, subCategory, attachStatus
-		});
+		GetAndroidGspProxy().Call("dc101", category, subCategory, attachStatus);
 	}
 
 	public override void ShowPayment(string validSkuListStrings)
 	{
-		// The second argument is the same name as kCallbackGameObjectName and is sent along with
-		// the SKU list.
-		GetAndroidGspProxy().Call("showPayment", new object[2]
-		{
-			validSkuListStrings,
-			"(singleton) HEGspKitManager"
-		});
+		GetAndroidGspProxy().Call("showPayment", validSkuListStrings, kCallbackGameObjectName);
 	}
 
 	public override void RequestPayment(string validSkuID)
 	{
-		GetAndroidGspProxy().Call("requestPayment", new object[2]
-		{
-			validSkuID,
-			"(singleton) HEGspKitManager"
-		});
+		GetAndroidGspProxy().Call("requestPayment", validSkuID, kCallbackGameObjectName);
 	}
 
 	public override void RestoreIAP()
@@ -85,10 +66,7 @@ internal class HEGspKitAndroid : HEGspKitPlatform
 	/// </summary>
 	public override void OnApplicationPause(bool paused)
 	{
-		if (paused)
-		{
-		}
-		else
+		if (!paused)
 		{
 			GetAndroidGspProxy().Call("gspWillEnterForeground");
 		}
@@ -101,9 +79,9 @@ internal class HEGspKitAndroid : HEGspKitPlatform
 		if (!m_InitCalled)
 		{
 			m_InitCalled = true;
-			AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-			AndroidJavaObject @static = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
-			m_AndroidGspProxy = new AndroidJavaObject("com.beltedor.gsp.android.proxy.AndroidGspProxy", @static);
+			AndroidJavaClass unityPlayer = new AndroidJavaClass(kUnityActivityClassName);
+			AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+			m_AndroidGspProxy = new AndroidJavaObject("com.beltedor.gsp.android.proxy.AndroidGspProxy", currentActivity);
 			m_AndroidGspProxy.Call("initGspKit", kDcKey, kPlatform, kGspAppId, kGspAppSecret);
 		}
 		return m_AndroidGspProxy;

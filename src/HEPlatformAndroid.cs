@@ -43,9 +43,9 @@ internal class HEPlatformAndroid : HEPlatformPlatform
 		if (!m_InitCalled)
 		{
 			m_InitCalled = true;
-			AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-			AndroidJavaObject @static = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
-			m_AndroidPlatformProxy = new AndroidJavaObject("com.beltedor.platform.proxy.AndroidPlatformProxy", @static);
+			AndroidJavaClass unityPlayer = new AndroidJavaClass(kUnityActivityClassName);
+			AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+			m_AndroidPlatformProxy = new AndroidJavaObject("com.beltedor.platform.proxy.AndroidPlatformProxy", currentActivity);
 		}
 		return m_AndroidPlatformProxy;
 	}
