@@ -65,7 +65,6 @@ public class BoatWaggle : MonoBehaviour {
 		m_PositionElapsed += Time.deltaTime;
 		float pos = 0;
 		if (m_PositionElapsed < m_PositionDuration) {
-			float time = m_PositionElapsed / m_PositionDuration;
 			pos = Easing.EaseInOutCubic (m_PositionElapsed, m_PositionFrom, m_PositionDistance, m_PositionDuration);
 		} else {
 			pos = m_PositionTo;
@@ -91,7 +90,6 @@ public class BoatWaggle : MonoBehaviour {
 		m_RotationElapsed += Time.deltaTime;
 		float rot = 0;
 		if (m_RotationElapsed < m_RotationDuration) {
-			float time = m_RotationElapsed / m_RotationDuration;
 			rot = Easing.EaseInOutCubic (m_RotationElapsed, m_RotationFrom, m_RotationDistance, m_RotationDuration);
 		} else {
 			rot = m_RotationTo;

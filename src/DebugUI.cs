@@ -6,7 +6,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
-using System.Collections.Generic;
 
 public class DebugUI : MonoBehaviour
 {
@@ -57,8 +56,6 @@ public class DebugUI : MonoBehaviour
             }
         }
     }
-
-    private static Dictionary<string, int> ss;
 
     /// <summary>
     /// [接口]按钮按钮点击时的回调(逻辑)

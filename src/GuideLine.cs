@@ -50,7 +50,7 @@ public class GuideLine : MonoBehaviour
 		if (m_Dot) {
 			m_Dots = new GameObject[m_DotCount];
 			for (int i = 0; i < m_DotCount; i++) {
-				m_Dots[i] = Instantiate(m_Dot) as GameObject;
+				m_Dots[i] = Instantiate(m_Dot);
 			}
 		}
 	}

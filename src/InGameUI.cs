@@ -132,9 +132,6 @@ public class InGameUI : MonoBehaviour {
 		{ 
 			StopCoroutine(m_ScorePerfectTipHideCoroutine); 
 	 	}
-		float height = Camera.main.orthographicSize * 2 * 100;
-		float width = height * Camera.main.aspect;
-		width = Mathf.Max (width, Screen.width);
 		Vector3 tips_to = m_ScorePerfectTipStartPosition;
 		tips_to.y -= 80;
 		scorePerfectTip.SetActive (true);

@@ -54,7 +54,7 @@ public class Platform : MonoBehaviour
 
 	public GameObject AddFloater(GameObject model, float gapX, bool isLast)
 	{
-		GameObject floater = Instantiate(model) as GameObject;
+		GameObject floater = Instantiate(model);
 		floater.SetActive(true);
 		Transform floaterTransform = floater.transform;
 		floaterTransform.parent = transform;

@@ -58,7 +58,6 @@ public class PlayerDebug : MonoBehaviour
 		ArrayList floaters = m_Platform.createdFloaters;
 		if (floaters.Count > 1) {
 			m_Calced = true;
-			GameObject floater1 = floaters[0] as GameObject;
 			GameObject floater2 = floaters[1] as GameObject;
 			float distance = floater2.transform.position.x - m_PlayerTransform.position.x;
 			float rightRotation = CalcRightRotation(distance);

@@ -85,7 +85,7 @@ public class RewardManager : MonoBehaviour {
 
 	public void AddGold(Vector2 localPos)
 	{
-		GameObject gold = (GameObject)Instantiate(m_GoldObject);
+		GameObject gold = Instantiate(m_GoldObject);
 		gold.transform.parent = this.transform;
 		gold.transform.localPosition = localPos;
 		

@@ -107,7 +107,6 @@ public class Shake : MonoBehaviour {
 	private void Waggle2() {
 		m_TurnElapsed += Time.deltaTime;
 		if (m_TurnElapsed < m_TurnDuration) {
-			float t = m_TurnElapsed / m_TurnDuration;
 			m_StartRotation = Easing.EaseInOutQuad (m_TurnElapsed, m_TurnFrom, m_TurnDistance, m_TurnDuration);
 		} else {
 			m_StartRotation = m_TurnTo;

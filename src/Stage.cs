@@ -30,8 +30,7 @@ public class Stage : MonoBehaviour {
 	/// </summary>
 	public void Generate()
 	{
-		GameObject segment = null;
-		segment = GetStart ();
+		GameObject segment = GetStart ();
 		if (segment) {
 			ConcatSegment(segment);
 		}

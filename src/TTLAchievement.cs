@@ -154,7 +154,7 @@ public class TTLAchievement
 					HEGameKit.ReportAchievement (item.id, 100, true);
 					Debuger.Log ("Achievement point finish:" + item.id);
 				} else {
-					HEGameKit.ReportAchievement (item.id, (float)(currentScore * 100) / (float)item.condition, true);
+					HEGameKit.ReportAchievement (item.id, currentScore * 100 / item.condition, true);
 				}
 			}
 		}
@@ -167,7 +167,7 @@ public class TTLAchievement
 				HEGameKit.ReportAchievement (item.id, 100, true);
 				Debuger.Log ("Achievement point finish:" + item.id);
 			} else {
-				HEGameKit.ReportAchievement (item.id, (float)bestScore * 100 / (float)item.condition, true);
+				HEGameKit.ReportAchievement (item.id, bestScore * 100 / item.condition, true);
 			}
 		}
 	}

@@ -50,7 +50,7 @@ public class WorldEffect : UnitySingleton<WorldEffect>
 	{
 		if(m_SplashEffect)
 		{
-			GameObject effect = Instantiate(m_SplashEffect , worldPosition , Quaternion.identity) as GameObject;
+			Instantiate(m_SplashEffect , worldPosition , Quaternion.identity);
 		}
 	}
 
@@ -58,7 +58,7 @@ public class WorldEffect : UnitySingleton<WorldEffect>
 	{
 		if(m_Splash2Effect)
 		{
-			GameObject effect = Instantiate(m_Splash2Effect , worldPosition , Quaternion.identity) as GameObject;
+			Instantiate(m_Splash2Effect , worldPosition , Quaternion.identity);
 		}
 	}
 
@@ -124,7 +124,7 @@ public class WorldEffect : UnitySingleton<WorldEffect>
 	{
 		if(m_GoldDisappear)
 		{
-			GameObject effect = Instantiate(m_GoldDisappear , worldPosition , Quaternion.identity) as GameObject;
+			Instantiate(m_GoldDisappear , worldPosition , Quaternion.identity);
 		}
 	}
 
