@@ -20,7 +20,7 @@ public class CharactorUI : MonoBehaviour
     void Start()
     {
         bindBtnEvents();
-        CreateScoreList();
+        CreateCharactorList();
     }
 
     /// <summary>
@@ -95,7 +95,7 @@ public class CharactorUI : MonoBehaviour
     /// Lays items out row by row. Even indices go at the x of content child 0 and odd indices at
     /// the x of child 1. After each odd index, the next row starts one item height plus 30 lower.
     /// </summary>
-    private void CreateScoreList()
+    private void CreateCharactorList()
     {
         int itemCount = 10;
         itemCount = (itemCount > 10) ? 10 : itemCount;

@@ -50,7 +50,7 @@ public class FreeGiftUI : MonoBehaviour {
 
 	public void ShowUI()
 	{
-		gameObject.gameObject.SetActive(true);
+		gameObject.SetActive(true);
 		freeGiftContentUI.gameObject.SetActive (true);
 		textAddGold.gameObject.SetActive (false);
 

@@ -213,8 +213,8 @@ public class GameOverUIController : MonoBehaviour
     {
         int hour = t / 3600;
         t = t % 3600;
-        int minus = t / 60;
+        int minute = t / 60;
         t = t % 60;
-        return hour.ToString("D2") + ":" + minus.ToString("D2") + ":" + t.ToString("D2");
+        return hour.ToString("D2") + ":" + minute.ToString("D2") + ":" + t.ToString("D2");
     }
 }
