@@ -1,8 +1,8 @@
 /*
  * Waits m_Delay seconds, then fires the "Attack" animation trigger and stays idle until an
  * animation event ends the attack. OnAttackEvent listens on the AnimationEventSystem, which must
- * sit on the same object for Start to work. Message 100 launches a water pillar, and message 2
- * rearms the timer.
+ * sit on the same object for Start to work. Message 100 launches a water pillar, and the
+ * AnimationComplete message rearms the timer.
  */
 using UnityEngine;
 
@@ -34,7 +34,7 @@ public class Whale: MonoBehaviour {
 				m_Attacking = true;
 				m_Animator.SetTrigger ("Attack");
 				// The timer does not advance while m_Attacking is set, so the next delay
-				// effectively counts from message 2.
+				// effectively counts from the AnimationComplete message.
 				m_Elapsed = 0.0f;
 			}
 		}
@@ -44,7 +44,7 @@ public class Whale: MonoBehaviour {
 		if (e.message == 100) {
 			Debug.Log ("Do attack");
 			Attack ();
-		}else if (e.message == 2) {
+		}else if (e.message == (int)AnimationEventType.AnimationComplete) {
 			m_Attacking = false;
 		}
 	}
